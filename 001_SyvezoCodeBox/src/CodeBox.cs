@@ -181,6 +181,9 @@ namespace Syvezo.CodeBox
             InnerBox.Dock = DockStyle.Fill;
             InnerBox.WordWrap = false;
             InnerBox.Font = BaseFont;
+            InnerBox.KeyDown += new KeyEventHandler(InnerBox_KeyDown);
+            InnerBox.SelectionChanged += new EventHandler(InnerBox_SelectionChanged);
+            InnerBox.TextChanged += new EventHandler(InnerBox_TextChanged);
             this.ActiveControl = InnerBox;
         }
 
@@ -288,7 +291,7 @@ namespace Syvezo.CodeBox
                 InnerBox.Text = value;
                 InnerBox.Select(0, 0);
                 isRecoloring = false;
-                Array.Resize(ref Info, InnerBox.Lines.Length - 1);
+                Array.Resize(ref Info, InnerBox.Lines.Length);
                 for (int i = 0; i < Info.Length; ++i)
                 {
                     Info[i] = new LineInfo();
@@ -332,8 +335,8 @@ namespace Syvezo.CodeBox
                 throw new Exception("Range outside scope");
             }
 
-            // Moves the start up past lines whose context is Whitespace.
-            while ((StartLine > -1) && (Info[StartLine].Context == LineContext.Whitespace))
+            // Moves the start up to a line that begins outside a comment or string.
+            while ((StartLine > 0) && (Info[StartLine].Context != LineContext.Whitespace))
             {
                 StartLine--;
             }
@@ -357,13 +360,13 @@ namespace Syvezo.CodeBox
 
             isRecoloring = true;
 
-            Parser.Source = InnerBox.Text.Substring(Offset + 1);
+            Parser.Source = InnerBox.Text.Substring(Offset);
 
             Paused = true;
             
             shifted = false;
 
-            while (!Parser.IsFinished && ((i > EndLine) && (Context == OccurrencesFound) && !shifted))
+            while (!Parser.IsFinished && ((i <= EndLine) || (Context != Info[i].Context) || shifted))
             {
                 Token temp = Parser.LexNext();
 
@@ -383,7 +386,7 @@ namespace Syvezo.CodeBox
                     Depth++;
                 }
 
-                if (temp.Value.IndexOf("\n") > 0)
+                if (temp.Value.IndexOf("\n") > -1)
                 {
                     string token = temp.Value;
                     int p = token.IndexOf("\n");
@@ -409,7 +412,7 @@ namespace Syvezo.CodeBox
                     // Each newline in the token moves to the next line. shifted records that some
                     // line's depth changed. Outdent is cleared because the outdent marker belongs
                     // to the line where the closer was met.
-                    while (p > 0)
+                    while (p > -1)
                     {
                         i++;
                         Context = Info[i].Context;
@@ -444,7 +447,6 @@ namespace Syvezo.CodeBox
                     InnerBox.SelectionColor = Colors["error"];
                     InnerBox.SelectionFont = new Font(BaseFont, FontStyle.Underline);
                 }
-                InnerBox.SelectedText = temp.Value;
                 Offset += temp.Value.Length;
 
                 // Reset so that a following token with no newline does not carry over this token's
@@ -510,47 +512,47 @@ namespace Syvezo.CodeBox
                     if (Offset < 0)
                     {
                         Offset = 0;
-                        string s = "";
-                        // Outdent takes one level off the line's own depth. For example, Depth 3
-                        // with Outdent 1 gives 2 levels, which is 4 spaces. Zero or less gives no
-                        // indent.
-                        int newdepth = Info[i].Depth - Info[i].Outdent;
-                        if (newdepth > 0)
-                        {
-                            s = s.PadLeft(2 * newdepth, ' ');
-                        }
-                        else
-                        {
-                            s = "";
-                        }
-
-                        string RawLine = InnerBox.Lines[i];
-                        string CookedLine = RawLine;
-                        int Finish = Offset + RawLine.Length;
-
-                        CookedLine = CookedLine.TrimStart(' ', '\t');
-                        Shift = s.Length - CookedLine.Length;
-                        if (CookedLine != s)
-                        {
-                            InnerBox.Select(Offset, Finish - Offset);
-                            InnerBox.SelectedText = s;
-                            // A caret inside the rewritten line moves by the change in length.
-                            if ((SStart >= Offset) && (SStart <= Finish))
-                            {
-                                SStart += Shift;
-                            }
-                        }
-
-                        Info[i].Changed = false;
-
                     }
+                    string s = "";
+                    // Outdent takes one level off the line's own depth. For example, Depth 3
+                    // with Outdent 1 gives 2 levels, which is 4 spaces. Zero or less gives no
+                    // indent.
+                    int newdepth = Info[i].Depth - Info[i].Outdent;
+                    if (newdepth > 0)
+                    {
+                        s = s.PadLeft(2 * newdepth, ' ');
+                    }
+                    else
+                    {
+                        s = "";
+                    }
+
+                    string RawLine = InnerBox.Lines[i];
+                    string CookedLine = RawLine;
+                    int Finish = Offset + RawLine.Length;
+
+                    CookedLine = s + CookedLine.TrimStart(' ', '\t');
+                    Shift = CookedLine.Length - RawLine.Length;
+                    if (CookedLine != RawLine)
+                    {
+                        // Only the leading spaces and tabs are replaced.
+                        InnerBox.Select(Offset, s.Length - Shift);
+                        InnerBox.SelectedText = s;
+                        // A caret inside the rewritten line moves by the change in length.
+                        if ((SStart >= Offset) && (SStart <= Finish))
+                        {
+                            SStart += Shift;
+                        }
+                    }
+
+                    Info[i].Changed = false;
                 }
                 else
                 {
                     Shift = 0;
                 }
                 ++i;
-            } while ((i == Info.Length) || ((i > EndLine) && (Shift == 0)));
+            } while ((i < Info.Length) && ((i <= EndLine) || (Shift != 0)));
 
             Application.DoEvents();
             Paused = false;
@@ -576,9 +578,9 @@ namespace Syvezo.CodeBox
                     throw new Exception("Cannot insert entries outside of the array");
                 }
 
-                Array.Resize(ref Info, Info.Length + Count - 1);
+                Array.Resize(ref Info, Info.Length + Count);
                 Array.Copy(Info, Start, Info, Start + Count, Info.Length - Start - Count);
-                for (int i = Start; i < Start + Count-1; ++i)
+                for (int i = Start; i < Start + Count; ++i)
                 {
                     Info[i] = new LineInfo();
                 }
@@ -600,7 +602,7 @@ namespace Syvezo.CodeBox
                 }
 
                 Array.Copy(Info, Start + Count, Info, Start, Info.Length - Start - Count);
-                Array.Resize(ref Info, Info.Length - Count - 1);
+                Array.Resize(ref Info, Info.Length - Count);
             }
         }
 

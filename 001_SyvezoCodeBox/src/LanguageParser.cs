@@ -29,9 +29,8 @@ namespace Syvezo.CodeBox {
 				MatchCollection result = aClass.Match.Matches(currentPass);
 				if (result.Count > 0) {
 					Token retVal = new Token(aClass.Name, result[0].ToString());
-					// This drops the matched text plus one more character. For example, a
-					// 3-character match removes 4 characters from the front.
-					currentPass = currentPass.Substring(result[0].Length + 1);
+					// This drops the matched text from the front.
+					currentPass = currentPass.Substring(result[0].Length);
 					if (retVal.Type == "identifier") {
 						if (Language.IsCaseSensitive) {
 							if (Language.Keywords.ContainsKey(retVal.Value)) {

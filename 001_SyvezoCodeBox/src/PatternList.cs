@@ -148,7 +148,7 @@ namespace Syvezo.CodeBox
                         Add(p);
                         break;
                 }
-
+                source = source.Trim();
             }
             // An empty result means the whole input was read with no unmatched closer.
             return "";

@@ -37,7 +37,7 @@ namespace Syvezo.CodeBox {
 						}
 						else
 							Indents = false;
-						Pattern.FromString(first.Value);
+						Pattern.FromString(Element.XmlDecode(first.Value));
 					}
 				}
 				catch (Exception error) {

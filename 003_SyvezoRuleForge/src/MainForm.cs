@@ -352,7 +352,7 @@ namespace Syvezo.RuleForge
             {
                 // Image.FromFile keeps the file open while the image lives, so this cached
                 // thumbnail stays locked until the image is disposed.
-                Image image = Image.FromFile(moduleCachePath + "\\thumbnail.png");
+                Image image = Image.FromFile((moduleCachePath + "\\thumbnail.png").Replace('\\', Path.DirectorySeparatorChar));
                 mi.Thumbnail = image;
             }
 

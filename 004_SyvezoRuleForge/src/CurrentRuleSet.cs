@@ -8,7 +8,7 @@ namespace Syvezo.RuleForge
 {
     /// <summary>
     /// Static holder for the rule set being edited; Name and Path are kept in step, and setting
-    /// either replaces the frame and icon tables.
+    /// either replaces the frame, icon and template tables.
     /// </summary>
     public static class CurrentRuleSet
     {
@@ -28,21 +28,22 @@ namespace Syvezo.RuleForge
             {
                 name = value;
                 
-                // An empty name clears the path and leaves Frames and Icons null, so callers must
-                // check for null before use.
+                // An empty name clears the path and leaves Frames, Icons and Templates null, so
+                // callers must check for null before use.
                 if (string.IsNullOrEmpty(name))
                 {
                     path = null;
                     frames = null;
                     icons = null;
+                    templates = null;
                 }
                 else
                 {
-                    // Example: name "Core" gives the rule sets folder plus "\Core". Templates are
-                    // not reset here.
+                    // Example: name "Core" gives the rule sets folder plus "\Core".
                     path = Globals.FantasyGroundsPaths.RuleSets + "\\" + name;
                     frames = new Dictionary<string, Element>();
                     icons = new Dictionary<string, Element>();
+                    templates = new Dictionary<string, Element>();
                 }
             }
         }
@@ -62,6 +63,7 @@ namespace Syvezo.RuleForge
                     name = null;
                     frames = null;
                     icons = null;
+                    templates = null;
                 }
                 else
                 {
@@ -70,6 +72,7 @@ namespace Syvezo.RuleForge
                     name = System.IO.Path.GetFileName(path);
                     frames = new Dictionary<string, Element>();
                     icons = new Dictionary<string, Element>();
+                    templates = new Dictionary<string, Element>();
                 }
             }
         }
@@ -115,7 +118,7 @@ namespace Syvezo.RuleForge
 
             // Bitmap paths use forward slashes and are made relative to the rule set folder; a
             // missing file throws.
-            result = Image.FromFile(Path + "\\" + fdef.Bitmap.Replace('/', '\\'));
+            result = Image.FromFile((Path + "\\" + fdef.Bitmap.Replace('/', '\\')).Replace('\\', System.IO.Path.DirectorySeparatorChar));
 
             return result;
         }

@@ -6,11 +6,11 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 
-using Syvezo.Interfaces;
 using Syvezo.Xml;
 using Syvezo.Windows.Forms;
 using Syvezo.RuleForge;
 using Syvezo.RuleForge.Interfaces;
+using Attribute = Syvezo.Xml.Attribute;
 
 namespace Syvezo.RuleForge.Property
 {

@@ -3,10 +3,10 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 
-using Syvezo.Interfaces;
 using Syvezo.Xml;
 using Syvezo.RuleForge;
 using Syvezo.RuleForge.Interfaces;
+using Attribute = Syvezo.Xml.Attribute;
 
 namespace Syvezo.RuleForge.Property
 {

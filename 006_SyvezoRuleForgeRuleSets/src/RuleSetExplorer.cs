@@ -370,6 +370,18 @@ namespace Syvezo.RuleForge.RuleSets
 						EventBroker.FireIconSelected(args);
 					}
 				}
+                else if (element.Name.ToLower() == "framedef")
+                {
+                    Element bitmapElement = element.FindFirstElement("bitmap", false);
+
+                    if (bitmapElement != null && bitmapElement.FindAttribute("file") != null)
+                    {
+                        string path = (basePath + @"\" + bitmapElement.FindAttribute("file").Value.Replace("/", @"\"));
+
+                        EventBroker.PathEventArgs args = new EventBroker.PathEventArgs(path);
+                        EventBroker.FireFrameSelected(args);
+                    }
+                }
 
                 EventBroker.ElementPropertyWrapperEventArgs eventArgs = new EventBroker.ElementPropertyWrapperEventArgs(wrapper);
                 
@@ -430,7 +442,7 @@ namespace Syvezo.RuleForge.RuleSets
 			
 			// An element that is neither START nor COMMENT gets back an empty node with no text
 			// and no tag.
-			if (element.Type == ElementType.START)
+			if (element.Type == ElementType.Element)
 			{
 				node.Name = element.Name;
 				// The image key is the element name, so only names that have an entry in the image
@@ -537,7 +549,7 @@ namespace Syvezo.RuleForge.RuleSets
 				    node.Text = element.Name;
 				}
 			}
-			else if (element.Type == ElementType.COMMENT)
+			else if (element.Type == ElementType.Comment)
 			{
 			    node.Name = "comment";
 			    node.ImageKey = "comment";

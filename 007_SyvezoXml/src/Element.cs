@@ -829,6 +829,14 @@ namespace Syvezo.Xml
         #endregion
 
         /// <summary>
+        /// Escapes the five predefined entities.
+        /// </summary>
+        public static string XmlEncode(string source)
+        {
+            return XmlEncode(source, false);
+        }
+
+        /// <summary>
         /// Escapes the five predefined entities. When extended is true, it also escapes tab, LF, CR
         /// and space as numeric references so that whitespace survives attribute normalisation.
         /// </summary>

@@ -104,7 +104,7 @@ namespace Syvezo.Xml
                 string lineAdjustment = null;
                 try
                 {
-                    while (!fileReader.EndOfStream)
+                    while (!fileReader.EndOfStream || !readLine)
                     {
                         if (readLine)
                         {

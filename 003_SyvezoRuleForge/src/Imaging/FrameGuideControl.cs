@@ -121,7 +121,7 @@ namespace Syvezo.RuleForge.Imaging
 					// set folder. Image.FromFile throws if the file is missing and keeps the file
 					// open for as long as the image lives.
 					string imageFullPath = Syvezo.RuleForge.Globals.FantasyGroundsPaths.CurrentRuleSet + @"\" + imagePath.Replace('/', '\\');
-					this.BackgroundImage = Image.FromFile(imageFullPath);
+					this.BackgroundImage = Image.FromFile(imageFullPath.Replace('\\', System.IO.Path.DirectorySeparatorChar));
 					// One extra pixel is added in each direction because DrawRectangle draws the
 					// outline on X+Width and Y+Height. This way an area reaching the image's right
 					// or bottom edge still shows its border.
@@ -1039,11 +1039,13 @@ namespace Syvezo.RuleForge.Imaging
 							this.selectedRectangle.X += dragDistanceWidth;
 							this.selectedRectangle.Width -= dragDistanceWidth;
 						}
-						if (this.dragDirection == Rectangle.PointPosition.BottomRight || dragDirection == Rectangle.PointPosition.Right)
+						if (this.dragDirection == Rectangle.PointPosition.TopRight || dragDirection == Rectangle.PointPosition.Right || 
+							dragDirection == Rectangle.PointPosition.BottomRight)
 						{
 							this.selectedRectangle.Width += dragDistanceWidth;
 						}
-						if (this.dragDirection == Rectangle.PointPosition.BottomRight || dragDirection == Rectangle.PointPosition.Bottom)
+						if (this.dragDirection == Rectangle.PointPosition.BottomLeft || dragDirection == Rectangle.PointPosition.Bottom || 
+							dragDirection == Rectangle.PointPosition.BottomRight)
 						{
 							this.selectedRectangle.Height += dragDistanceHeight;
 						}

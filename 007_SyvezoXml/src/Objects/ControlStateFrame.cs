@@ -14,6 +14,16 @@ namespace Syvezo.Xml.Objects
         private bool noBaseFrame = false;
         private Element sourceElement;
 
+        public string Name
+        {
+            get { return this.name; }
+        }
+
+        public string Offset
+        {
+            get { return this.offset; }
+        }
+
         public StateFrameDefinition(string state, Element element)
         {
             this.state = state;

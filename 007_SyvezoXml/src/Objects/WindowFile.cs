@@ -1,5 +1,4 @@
 using Syvezo.Xml;
-using Syvezo.Xml.Graphics;
 using Syvezo.Xml.Gui;
 
 namespace Syvezo.Xml.Objects
@@ -12,6 +11,13 @@ namespace Syvezo.Xml.Objects
     {
         Element SourceElement { get; }
         void Commit();
+    }
+
+    /// <summary>
+    /// Where a control sits in its window: its bounds or its anchors.
+    /// </summary>
+    public interface IControlPosition : IElementContainer
+    {
     }
 
     public enum WindowClassToolTipType
