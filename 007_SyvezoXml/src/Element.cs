@@ -731,9 +731,10 @@ namespace Syvezo.Xml
             else if (this.elementType == ElementType.Comment)
             {
                 // For a Comment, Value is written between the opening and closing comment markers,
-                // and any children are not written.
+                // and any children are not written. The value keeps the space before "-->" that
+                // the parser read, so a saved comment reads back unchanged.
                 outXml += this.Value;
-                outXml += " -->\r\n";
+                outXml += "-->\r\n";
             }
             else
             {
