@@ -87,30 +87,34 @@ namespace Syvezo.Windows.Forms
         /// <summary>Puts the pane into the area of the state and selects its tab.</summary>
         internal void Place(DockContent content, DockState state)
         {
-            this.Remove(content);
-
             if (!this.contents.Contains(content))
             {
                 this.contents.Add(content);
             }
 
-            if (!this.areas.ContainsKey(state))
+            TabControl area;
+            if (!this.areas.TryGetValue(state, out area))
             {
                 return;
             }
 
-            TabPage page = new TabPage(content.TabText);
-            page.Tag = content;
-            content.TopLevel = false;
-            content.FormBorderStyle = FormBorderStyle.None;
-            content.Dock = DockStyle.Fill;
-            page.Controls.Add(content);
-            content.Page = page;
-            content.Visible = true;
+            if (content.Page == null || !area.TabPages.Contains(content.Page))
+            {
+                this.Remove(content);
 
-            this.areas[state].TabPages.Add(page);
-            this.areas[state].SelectedTab = page;
-            this.UpdateAreas();
+                TabPage page = new TabPage(content.TabText);
+                page.Tag = content;
+                content.Page = page;
+                area.TabPages.Add(page);
+                this.UpdateAreas();
+
+                content.TopLevel = false;
+                content.FormBorderStyle = FormBorderStyle.None;
+                content.Dock = DockStyle.Fill;
+                page.Controls.Add(content);
+                content.Visible = true;
+            }
+            area.SelectedTab = content.Page;
         }
 
         /// <summary>Takes the pane out of its area; it stays known to the panel.</summary>
@@ -119,7 +123,10 @@ namespace Syvezo.Windows.Forms
             if (content.Page != null)
             {
                 content.Page.Controls.Remove(content);
-                content.Page.Parent.Controls.Remove(content.Page);
+                foreach (TabControl area in this.areas.Values)
+                {
+                    area.TabPages.Remove(content.Page);
+                }
                 content.Page.Dispose();
                 content.Page = null;
                 this.UpdateAreas();
