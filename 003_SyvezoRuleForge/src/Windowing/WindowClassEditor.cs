@@ -103,8 +103,7 @@ namespace Syvezo.RuleForge.Windowing
             // 
             // WindowClassEditor
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(484, 364);
             this.Controls.Add(this.panel);
             this.DockableAreas = Syvezo.Windows.Forms.DockAreas.Document;
