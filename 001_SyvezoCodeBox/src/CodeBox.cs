@@ -426,26 +426,40 @@ namespace Syvezo.CodeBox
                             Info[i].Depth = Depth;
                             Info[i].Changed = true;
                         }
-                        Info[i].Outdent = 0;
+                        // A line that the pass stops at keeps its outdent, since its tokens are
+                        // not read again.
+                        if ((i <= EndLine) || (Context != Info[i].Context) || shifted)
+                        {
+                            Info[i].Outdent = 0;
+                        }
                         p = token.IndexOf("\n", p + 1);
                     }
                 }
 
                 // The token is coloured by selecting its span and setting the selection's colour
-                // and font.
-                InnerBox.Select(Offset, temp.Value.Length);
+                // and font, one line at a time: the line breaks keep their format, since under Mono
+                // a formatted line break puts a click past the end of its line after the break.
+                int pieceStart = Offset;
+                foreach (string piece in temp.Value.Split('\n'))
+                {
+                    if (piece.Length > 0)
+                    {
+                        InnerBox.Select(pieceStart, piece.Length);
 
-                // Colors throws for a type with no entry. The catch marks such a token instead of
-                // ending the pass.
-                try
-                {
-                    InnerBox.SelectionColor = Colors[temp.Type];
-                    InnerBox.SelectionFont = BaseFont;
-                }
-                catch
-                {
-                    InnerBox.SelectionColor = Colors["error"];
-                    InnerBox.SelectionFont = new Font(BaseFont, FontStyle.Underline);
+                        // Colors throws for a type with no entry. The catch marks such a token
+                        // instead of ending the pass.
+                        try
+                        {
+                            InnerBox.SelectionColor = Colors[temp.Type];
+                            InnerBox.SelectionFont = BaseFont;
+                        }
+                        catch
+                        {
+                            InnerBox.SelectionColor = Colors["error"];
+                            InnerBox.SelectionFont = new Font(BaseFont, FontStyle.Underline);
+                        }
+                    }
+                    pieceStart += piece.Length + 1;
                 }
                 Offset += temp.Value.Length;
 

@@ -1,11 +1,13 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using Syvezo.Configuration;
 
 namespace Syvezo.RuleForge.Globals
 {
     /// <summary>
-    /// The game's folders, read from the program's app settings (RuleForge.exe.config).
+    /// The game's folders, read from the program's app settings (RuleForge.exe.config). A relative
+    /// folder is taken from the folder the program was started in.
     /// </summary>
     public static class FantasyGroundsPaths
     {
@@ -19,12 +21,12 @@ namespace Syvezo.RuleForge.Globals
 
         public static string RuleSets
         {
-            get { return Settings["RuleSets"]; }
+            get { return Path.GetFullPath(Settings["RuleSets"]); }
         }
 
         public static string Modules
         {
-            get { return Settings["Modules"]; }
+            get { return Path.GetFullPath(Settings["Modules"]); }
         }
 
         /// <summary>The folder of the open rule set; "" when none is open.</summary>
@@ -42,7 +44,7 @@ namespace Syvezo.RuleForge.Globals
     {
         public static string ModuleCache
         {
-            get { return FantasyGroundsPaths.Settings["ModuleCache"]; }
+            get { return Path.GetFullPath(FantasyGroundsPaths.Settings["ModuleCache"]); }
         }
     }
 

@@ -148,8 +148,7 @@ namespace Syvezo.Tests
 
             innerBox.Select(innerBox.Text.IndexOf(" -- x"), 0);
             innerBox.SelectedText = "\nx = 1";
-            Assert.Equal(6, innerBox.Lines.Length);
-            Assert.Equal("    x = 1 -- x", innerBox.Lines[3]);
+            Assert.Equal(new[] { "function f(x)", "  if x then", "    return x", "    x = 1 -- x", "  end", "end" }, innerBox.Lines);
             form.Close();
         }
     }

@@ -38,7 +38,7 @@ namespace Syvezo.RuleForge.Imaging
             Element scriptElement = element.FindFirstElement("script", false);
             if (scriptElement != null)
             {
-                this.codeBox.Text = scriptElement.Value;
+                this.codeBox.Text = scriptElement.Value.Replace("\r\n", "\n");
             }
         }
 
