@@ -139,21 +139,22 @@ namespace Syvezo.RuleForge.Windowing
 
             //Draw the components
             if (topLeft != null) { graphics.DrawImageUnscaled(topLeft, 0, 0); }
-            // The edge and middle slices are stretched to the gap between the corners. Their own
-            // pixel size only sets the source rectangle.
-            if (top != null) { graphics.DrawImage(top, new Rectangle(topLeft.Width, 0, topWidth, top.Height), new Rectangle(0, 0, top.Width, top.Height), GraphicsUnit.Pixel); }
+            // The edge and middle slices are stretched to the gap between the corners. The edges
+            // are drawn whole into their rectangle: under Mono a source rectangle stops a stretch
+            // in one direction only.
+            if (top != null) { graphics.DrawImage(top, new Rectangle(topLeft.Width, 0, topWidth, top.Height)); }
             if (topRight != null) { graphics.DrawImage(topRight, new Rectangle(topRightX, 0, topRight.Width, topRight.Height), new Rectangle(0, 0, topRight.Width, topRight.Height), GraphicsUnit.Pixel); }
 
             // The side and middle columns start below the top corners and span midHeight, so the
             // left and right slices stretch vertically.
-            if (left != null) { graphics.DrawImage(left, new Rectangle(0, topLeft.Height, left.Width, midHeight), new Rectangle(0, 0, left.Width, left.Height), GraphicsUnit.Pixel); }
+            if (left != null) { graphics.DrawImage(left, new Rectangle(0, topLeft.Height, left.Width, midHeight)); }
             if (middle != null) { graphics.DrawImage(middle, new Rectangle(topLeft.Width, topLeft.Height, topWidth, midHeight), new Rectangle(0, 0, middle.Width, middle.Height), GraphicsUnit.Pixel); }
-            if (right != null) { graphics.DrawImage(right, new Rectangle(topRightX, topRight.Height, right.Width, midHeight), new Rectangle(0, 0, right.Width, right.Height), GraphicsUnit.Pixel); }
+            if (right != null) { graphics.DrawImage(right, new Rectangle(topRightX, topRight.Height, right.Width, midHeight)); }
 
             // The bottom row reuses topWidth and topRightX, so the bottom corners are expected to
             // match the top corners' widths.
             if (bottomLeft != null) { graphics.DrawImage(bottomLeft, new Rectangle(0, midRightY, bottomLeft.Width, bottomLeft.Height), new Rectangle(0, 0, bottomLeft.Width, bottomLeft.Height), GraphicsUnit.Pixel); }
-            if (bottom != null) { graphics.DrawImage(bottom, new Rectangle(bottomLeft.Width, midRightY, topWidth, bottom.Height), new Rectangle(0, 0, bottom.Width, bottom.Height), GraphicsUnit.Pixel); }
+            if (bottom != null) { graphics.DrawImage(bottom, new Rectangle(bottomLeft.Width, midRightY, topWidth, bottom.Height)); }
             if (bottomRight != null) { graphics.DrawImage(bottomRight, new Rectangle(topRightX, midRightY, bottomRight.Width, bottomRight.Height), new Rectangle(0, 0, bottomRight.Width, bottomRight.Height), GraphicsUnit.Pixel); }
 
             // The decal is drawn last and stretched over the whole area, so it lies on top of all
