@@ -111,6 +111,8 @@ namespace Syvezo.Tests
             {
                 surface.DrawToBitmap(picture, new Rectangle(0, 0, 300, 200));
                 Assert.Equal(ProgramRun.FrameColor.ToArgb(), picture.GetPixel(3, 3).ToArgb());
+                Assert.Equal(ProgramRun.FrameColor.ToArgb(), picture.GetPixel(150, 3).ToArgb());
+                Assert.Equal(ProgramRun.FrameColor.ToArgb(), picture.GetPixel(3, 100).ToArgb());
                 Assert.Equal(Color.LightBlue.ToArgb(), picture.GetPixel(150, 30).ToArgb());
             }
             using (Bitmap picture = new Bitmap(100, 50))
