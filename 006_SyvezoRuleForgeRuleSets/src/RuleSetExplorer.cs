@@ -440,7 +440,7 @@ namespace Syvezo.RuleForge.RuleSets
         {
 			TreeNode node = new TreeNode();
 			
-			// An element that is neither START nor COMMENT gets back an empty node with no text
+			// An element that is neither Element nor Comment gets back an empty node with no text
 			// and no tag.
 			if (element.Type == ElementType.Element)
 			{

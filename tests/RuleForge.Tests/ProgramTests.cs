@@ -99,6 +99,12 @@ namespace Syvezo.Tests
             Assert.Equal("includefile_modified", ProgramRun.Node(explorer, "Edit", "Include Files", "graphics.xml").ImageKey);
             ProgramRun.Menu(form, "File", "Save RuleSet").PerformClick();
             Assert.Contains("<icon name=\"spot\" file=\"icons/dot.png\" />", File.ReadAllText(Path.Combine(folder, "graphics.xml")));
+
+            File.Delete(Path.Combine(folder, "icons", "dot.png"));
+            ProgramRun.Select(explorer, ProgramRun.Node(explorer, "Edit", "Include Files", "graphics.xml", "box"));
+            ProgramRun.Select(explorer, ProgramRun.Node(explorer, "Edit", "Include Files", "graphics.xml", "dot"));
+            Assert.Null(ProgramRun.Find<PictureBox>(ProgramRun.Pane<ImageViewer>(form)).Image);
+            Assert.Contains("Cannot show", ProgramRun.OutputText(form));
             form.Close();
         }
 
