@@ -31,7 +31,6 @@ namespace Syvezo.Windows.Forms
     /// <summary>A pane that a DockPanel can hold.</summary>
     public interface IDockContent
     {
-        DockState DockState { get; set; }
     }
 
     /// <summary>Gives the pane saved under a persist string, or null.</summary>
