@@ -65,9 +65,7 @@ namespace Syvezo.Tests
 
             areas.SelectedItem = RectangleAreas.Decal;
             toolStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "New frame").PerformClick();
-            ProgramRun.Raise(frame, "MouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 12, 0));
-            ProgramRun.Raise(frame, "MouseMove", new MouseEventArgs(MouseButtons.Left, 0, 20, 30, 0));
-            ProgramRun.Raise(frame, "MouseUp", new MouseEventArgs(MouseButtons.Left, 1, 20, 30, 0));
+            Drag(frame, 10, 12, 10, 18);
             Assert.Equal("10,12,10,18", Area(frame.Decal));
 
             areas.SelectedItem = RectangleAreas.Top;
@@ -141,7 +139,7 @@ namespace Syvezo.Tests
 
             script.Select(script.Text.IndexOf("2"), 1);
             script.SelectedText = "3";
-            toolStripSave(editor).PerformClick();
+            SaveButton(editor).PerformClick();
             Assert.Contains("    return 3\r\n", FileBroker.Files["graphics.xml"].FindFirstElement("customdie").FindFirstElement("script", false).Value);
 
             ProgramRun.Menu(form, "File", "Save RuleSet").PerformClick();
@@ -149,7 +147,7 @@ namespace Syvezo.Tests
             form.Close();
         }
 
-        private static ToolStripItem toolStripSave(Control editor)
+        private static ToolStripItem SaveButton(Control editor)
         {
             return ProgramRun.Find<ToolStrip>(editor).Items.Cast<ToolStripItem>().Single(i => i.Text == "Save");
         }
