@@ -106,17 +106,17 @@ namespace Syvezo.CodeBox
                 {
                     case "identifier":
                     case "whitespace":
-                        this[key] = Color.Black;
+                        this[key.ToLower()] = Color.Black;
                         break;
                     case "keyword":
                     case "operator":
-                        this[key] = Color.DarkBlue;
+                        this[key.ToLower()] = Color.DarkBlue;
                         break;
                     case "comment":
-                        this[key] = Color.DarkGreen;
+                        this[key.ToLower()] = Color.DarkGreen;
                         break;
                     case "error":
-                        this[key] = Color.Red;
+                        this[key.ToLower()] = Color.Red;
                         break;
                     default:
                         base.Remove(key);
@@ -134,6 +134,7 @@ namespace Syvezo.CodeBox
 
         private RichTextBox InnerBox = new RichTextBox();
         private Font BaseFont = new Font("Courier New", 10);
+        private Font ErrorFont = new Font("Courier New", 10, FontStyle.Underline);
 
         /// <summary>
         /// Previous and Next hold the selection before and after the latest move. TextChanged
@@ -232,7 +233,7 @@ namespace Syvezo.CodeBox
         new public Font Font
         {
             get { return BaseFont; }
-            set { BaseFont = new Font(value, FontStyle.Regular); InnerBox.Font = BaseFont; }
+            set { BaseFont = new Font(value, FontStyle.Regular); ErrorFont = new Font(BaseFont, FontStyle.Underline); InnerBox.Font = BaseFont; }
         }
 
         /// <summary>
@@ -456,7 +457,7 @@ namespace Syvezo.CodeBox
                         catch
                         {
                             InnerBox.SelectionColor = Colors["error"];
-                            InnerBox.SelectionFont = new Font(BaseFont, FontStyle.Underline);
+                            InnerBox.SelectionFont = ErrorFont;
                         }
                     }
                     pieceStart += piece.Length + 1;

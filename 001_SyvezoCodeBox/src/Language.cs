@@ -143,11 +143,11 @@ namespace Syvezo.CodeBox
                 {
                     if (list == "")
                     {
-                        list += pair.Key;
+                        list += Element.XmlEncode(pair.Key);
                     }
                     else
                     {
-                        list += "|" + pair.Key;
+                        list += "|" + Element.XmlEncode(pair.Key);
                     }
                 }
                 s += list + "</keywords>\r\n";
@@ -158,11 +158,11 @@ namespace Syvezo.CodeBox
                 {
                     if (list == "")
                     {
-                        list += pair.Key;
+                        list += Element.XmlEncode(pair.Key);
                     }
                     else
                     {
-                        list += "|" + pair.Key;
+                        list += "|" + Element.XmlEncode(pair.Key);
                     }
                 }
                 s += list + "</indents>\r\n";
@@ -173,11 +173,11 @@ namespace Syvezo.CodeBox
                 {
                     if (list == "")
                     {
-                        list += pair.Key;
+                        list += Element.XmlEncode(pair.Key);
                     }
                     else
                     {
-                        list += "|" + pair.Key;
+                        list += "|" + Element.XmlEncode(pair.Key);
                     }
                 }
                 s += list + "</outdents>\r\n";
@@ -216,7 +216,7 @@ namespace Syvezo.CodeBox
 
                     // get keywords
                     Element item = e.FindFirstElement("keywords", false);
-                    string list = item.Value;
+                    string list = Element.XmlDecode(item.Value);
                     // An empty element still yields one empty entry, because splitting an empty
                     // string returns a single element.
                     string[] ary = list.Split('|');
@@ -233,7 +233,7 @@ namespace Syvezo.CodeBox
 
                     // get indents
                     item = e.FindFirstElement("indents", false);
-                    list = item.Value;
+                    list = Element.XmlDecode(item.Value);
                     ary = list.Split('|');
                     foreach (string s in ary)
                     {
@@ -245,7 +245,7 @@ namespace Syvezo.CodeBox
 
                     // outdents
                     item = e.FindFirstElement("outdents", false);
-                    list = item.Value;
+                    list = Element.XmlDecode(item.Value);
                     ary = list.Split('|');
                     foreach (string s in ary)
                     {
@@ -334,8 +334,8 @@ namespace Syvezo.CodeBox
         }
 
         /// <summary>
-        /// A missing reference throws with the name that is missing. Unknown item types, and an
-        /// empty list, return false.
+        /// Every item is checked in turn. A missing reference throws with the name that is
+        /// missing. Unknown item types, and an empty list, return false.
         /// </summary>
         private bool CheckPat(PatternList pat)
         {
@@ -344,11 +344,9 @@ namespace Syvezo.CodeBox
                 switch (item.Type)
                 {
                     case PatternItem.ItemType.Keyword:
-                        // The lookup uses the value exactly as written. In case-insensitive mode
-                        // the keys are lowercased, so a keyword written "If" in a pattern is
-                        // reported missing.
-                        if (this.keywords.ContainsKey(item.Value))
-                            return true;
+                        // In case-insensitive mode the keys are lowercased, so the lookup is too.
+                        if (this.keywords.ContainsKey(this.IsCaseSensitive ? item.Value : item.Value.ToLower()))
+                            break;
                         throw new Exception("Missing keyword: " + item.Value);
                     case PatternItem.ItemType.Operator:
                         if (Operators == null)
@@ -358,21 +356,25 @@ namespace Syvezo.CodeBox
                         // The operator is accepted when the operator class's Match expression
                         // finds at least one match in it.
                         if (Operators.Match.Matches(item.Value).Count > 0)
-                            return true;
+                            break;
                         throw new Exception("Missing operator: " + item.Value);
                     case PatternItem.ItemType.Production:
                         if (this.productions.ContainsKey(item.Value))
-                            return true;
+                            break;
                         throw new Exception("Missing production: " + item.Value);
                     case PatternItem.ItemType.Token:
                         if (this.tokenClasses.ContainsKey(item.Value))
-                            return true;
+                            break;
                         throw new Exception("Missing token class: " + item.Value);
                     // Option and Repeat are judged entirely by their nested pattern.
                     case PatternItem.ItemType.Option:
-                        return CheckPat(item.Pattern);
+                        if (!CheckPat(item.Pattern))
+                            return false;
+                        break;
                     case PatternItem.ItemType.Repeat:
-                        return CheckPat(item.Pattern);
+                        if (!CheckPat(item.Pattern))
+                            return false;
+                        break;
                     case PatternItem.ItemType.Alternation:
                         // Every alternate has to pass. The first one that fails makes the whole
                         // alternation fail.
@@ -381,12 +383,12 @@ namespace Syvezo.CodeBox
                             if (!CheckPat(p))
                                 return false;
                         }
-                        return true;
+                        break;
                     default:
                         return false;
                 }
             }
-            return false;
+            return pat.Length > 0;
         }
     }
 }

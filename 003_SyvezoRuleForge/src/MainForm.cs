@@ -386,8 +386,9 @@ namespace Syvezo.RuleForge
         /// <summary>Removes a modulte from the menu of available modules.</summary>
         internal void RemoveModule(Globals.ModuleInformation mi)
         {
+            // A module without a rule set sits under "Misc", as AddModule put it.
             ToolStripMenuItem ruleSetMenuItem = (ToolStripMenuItem)
-                        this.modulesToolStripMenuItem.DropDownItems[mi.RuleSet];
+                        this.modulesToolStripMenuItem.DropDownItems[mi.RuleSet ?? "Misc"];
             if (ruleSetMenuItem != null)
             {
                 ToolStripMenuItem moduleMenuItem = (ToolStripMenuItem)
@@ -444,12 +445,14 @@ namespace Syvezo.RuleForge
         {
             RuleSetManager ruleSetManager = new RuleSetManager();
             ruleSetManager.ShowDialog(this);
+            ruleSetManager.Dispose();
         }
 
         private void manageToolStripMenuItem1_Click(object sender, EventArgs e)
         {
             ModuleManager ruleSetManager = new ModuleManager();
             ruleSetManager.ShowDialog(this);
+            ruleSetManager.Dispose();
         }
 
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)

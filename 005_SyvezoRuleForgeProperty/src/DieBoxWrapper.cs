@@ -76,25 +76,33 @@ namespace Syvezo.RuleForge.Property
 		public DieBoxWrapper(Element element) {
 			this.hasChanged= false;
 			this.element = element;
-			// All four children must exist, because FindAttribute is called on each one without a
-			// null check.
+			// Each child is optional. A missing child leaves its fields null, and the matching
+			// properties then read as empty.
 			Element el = element.FindFirstElement("frame", false);
-			this.frameName = el.FindAttribute("name");
+			if(el != null){
+				this.frameName = el.FindAttribute("name");
+			}
 			
 			el = element.FindFirstElement("secreticon", false);
-			this.secretIcon = el.FindAttribute("name");
+			if(el != null){
+				this.secretIcon = el.FindAttribute("name");
+			}
 			
 			// The margin child carries two attributes, value and numbertailmargin, shown as
 			// separate fields.
 			el = element.FindFirstElement("margin", false);
-			this.marginValue = el.FindAttribute("value");
-			this.marginNumberTail = el.FindAttribute("numbertailmargin");
+			if(el != null){
+				this.marginValue = el.FindAttribute("value");
+				this.marginNumberTail = el.FindAttribute("numbertailmargin");
+			}
 			
 			// The tracker child carries diecountmargin and diecountfont, shown under "Die Count
 			// Tracker".
 			el = element.FindFirstElement("tracker", false);
-			this.dieCountMargin = el.FindAttribute("diecountmargin");
-			this.dieCountFont = el.FindAttribute("diecountfont");
+			if(el != null){
+				this.dieCountMargin = el.FindAttribute("diecountmargin");
+				this.dieCountFont = el.FindAttribute("diecountfont");
+			}
 
 		}
 		#endregion

@@ -34,10 +34,19 @@ namespace Syvezo.RuleForge.Property
 		Description("The bitmap of this Frame.")]
 		public string Bitmap
 		{
-			// Bitmap is read without a null check even though the constructor allows a missing
-			// bitmap child. Reading it then throws.
-			get {return this.bitmapAttribute.Value;}
-			set { bitmapAttribute.Value = value; }
+			// A missing bitmap reads as empty, and setting it adds a bitmap child with a file
+			// attribute, as a missing rectangle is added.
+			get {if(this.bitmapAttribute == null) return ""; return this.bitmapAttribute.Value;}
+			set {
+				if(this.bitmapAttribute == null) {
+					Element el = new Element("bitmap");
+					this.bitmapAttribute = new Attribute();
+					this.bitmapAttribute.Name = "file";
+					el.Attributes.Add(this.bitmapAttribute);
+					this.element.ChildElements.Add(el);
+				}
+				this.bitmapAttribute.Value = value;
+			}
 		}
 		
 		[Category("Frame Rectangles"),

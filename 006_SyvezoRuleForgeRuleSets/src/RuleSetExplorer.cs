@@ -413,7 +413,18 @@ namespace Syvezo.RuleForge.RuleSets
                         string key = attribute.Value;
                         string path = (basePath + @"\" + attribute.Value.Replace("/", @"\"));
 
-                        file = new FileParser(path);
+                        // A file that cannot be parsed is reported like one met while loading,
+                        // and its node stays empty.
+                        try
+                        {
+                            file = new FileParser(path);
+                        }
+                        catch (Exception ex)
+                        {
+                            FileBroker.Debug.WriteLine("Error opening {0}:\n{1}", key, ex.Message);
+                            FileBroker.LoadingExceptions.Add(new Exception("Error opening " + key, ex));
+                            return;
+                        }
                         FileBroker.Files.Add(key, file);
                     }
                     else

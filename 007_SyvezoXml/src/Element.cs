@@ -800,12 +800,13 @@ namespace Syvezo.Xml
         /// </summary>
         public Element Copy()
         {
-            // Name and value are duplicated with string.Copy, and attributes and children are
-            // copied recursively. Parent is the only field that still points into the source tree.
+            // Name and value are duplicated with string.Copy (a null stays null), and attributes
+            // and children are copied recursively. Parent is the only field that still points into
+            // the source tree.
             Element newElement = new Element();
 
-            newElement.Name = string.Copy(this.name);
-            newElement.Value = string.Copy(this.value);
+            newElement.Name = (this.name == null) ? null : string.Copy(this.name);
+            newElement.Value = (this.value == null) ? null : string.Copy(this.value);
             newElement.Type = this.elementType;
             // The copy keeps the original's parent reference, while the copied children keep their
             // own originals' parents, not the new copy.

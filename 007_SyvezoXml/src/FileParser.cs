@@ -173,8 +173,8 @@ namespace Syvezo.Xml
 
                                     if (!(value.IndexOf("-->") == value.Length - 3))
                                     {
-                                        lineAdjustment = value.Substring(line.IndexOf("-->") + 3);
-                                        value = value.Substring(0, line.IndexOf("-->") + 3);
+                                        lineAdjustment = value.Substring(value.IndexOf("-->") + 3);
+                                        value = value.Substring(0, value.IndexOf("-->") + 3);
                                         readLine = false;
                                     }
                                     parentElement = currentElement;
@@ -239,7 +239,7 @@ namespace Syvezo.Xml
                                     else if (tmpValue.EndsWith("/"))
                                     {
                                         parentElement = currentElement;
-                                        currentElement = ParseStartElement(tmpValue);
+                                        currentElement = ParseStartElement(tmpValue.Substring(0, tmpValue.Length - 1));
                                         currentElement.Parent = parentElement;
                                         currentElement.IsEnded = true;
                                         parentElement.ChildElements.Add(currentElement);
@@ -249,7 +249,9 @@ namespace Syvezo.Xml
                                     else
                                     {
                                         // Open tag: it becomes the current element until its end
-                                        // tag, and is not yet in the parent's ChildElements.
+                                        // tag, and is not yet in the parent's ChildElements. Its
+                                        // value starts with no text of its parent's.
+                                        content = "";
                                         parentElement = currentElement;
                                         currentElement = ParseStartElement(tmpValue);
                                         currentElement.Parent = parentElement;
@@ -298,9 +300,10 @@ namespace Syvezo.Xml
                 catch (Exception e)
                 {
                     // Every error, including index errors from malformed tags, is rethrown with
-                    // the file name, line number, current line and pending remainder. The reader
-                    // is not closed on this path.
-                    throw new FileFormatException(e.Message, filename, lineNumber, line, lineAdjustment) { Source = e.Source };
+                    // the file name, line number, current line and pending remainder, after the
+                    // reader is closed.
+                    fileReader.Close();
+                    throw new FileFormatException(e.Message, this.filename, lineNumber, line, lineAdjustment) { Source = e.Source };
                 }
                 fileReader.Close();
             }

@@ -48,6 +48,9 @@ namespace Syvezo.Tests
                 () => new Language(Definition.Replace("{ $stat }", "{ $missing }")));
             Assert.Equal("Invalid language definition", error.Message);
             Assert.Equal("Missing production: missing", error.InnerException.Message);
+            error = Assert.Throws<Exception>(
+                () => new Language(Definition.Replace("{ $stat }", "{ $stat } !missing")));
+            Assert.Equal("Missing token class: missing", error.InnerException.Message);
             Assert.Throws<Exception>(() => new Language(Definition.Replace("$start$", "first")));
         }
 

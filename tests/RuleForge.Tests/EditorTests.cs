@@ -64,9 +64,16 @@ namespace Syvezo.Tests
             Assert.False(undo.Enabled);
 
             areas.SelectedItem = RectangleAreas.Decal;
-            toolStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "New frame").PerformClick();
+            ToolStripItem newFrame = toolStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "New frame");
+            newFrame.PerformClick();
             Drag(frame, 10, 12, 10, 18);
             Assert.Equal("10,12,10,18", Area(frame.Decal));
+            areas.SelectedItem = RectangleAreas.Middle;
+            newFrame.PerformClick();
+            Drag(frame, 30, 30, -10, -20);
+            Assert.Equal("20,10,10,20", Area(frame.Middle));
+            undo.PerformClick();
+            Assert.Equal("8,8,32,32", Area(frame.Middle));
 
             areas.SelectedItem = RectangleAreas.Top;
             toolStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Delete area").PerformClick();
@@ -74,6 +81,8 @@ namespace Syvezo.Tests
             Assert.True(undo.Enabled);
             undo.PerformClick();
             Assert.Equal("8,0,32,8", Area(frame.TopRect));
+            areas.SelectedItem = RectangleAreas.TopLeft;
+            toolStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Delete area").PerformClick();
 
             areas.SelectedItem = RectangleAreas.Middle;
             Drag(frame, 20, 20, 1, 1);
@@ -86,7 +95,23 @@ namespace Syvezo.Tests
             Assert.Contains("<middle rect=\"9,9,32,32\" />", saved);
             Assert.Contains("<decal rect=\"10,12,10,18\" />", saved);
             Assert.Contains("<top rect=\"8,0,32,8\" />", saved);
+            Assert.DoesNotContain("<topleft", saved);
             form.Close();
+        }
+
+        [Fact]
+        public void AFrameGuideTakesAFrameWithoutABitmapAndThenAnotherFrame()
+        {
+            FrameGuideControl frame = new FrameGuideControl(new Syvezo.Xml.FileParser(
+                "<framedef name=\"a\">\r\n<topleft rect=\"0,0,8,8\" />\r\n</framedef>").FindFirstElement("framedef"));
+            frame.Width = 50;
+            Assert.Equal(201, frame.Width);
+            Assert.Equal("0,0,8,8", Area(frame.TopLeft));
+
+            frame.ParseElement(new Syvezo.Xml.FileParser(
+                "<framedef name=\"b\">\r\n<middle rect=\"8,8,4,4\" />\r\n</framedef>").FindFirstElement("framedef"));
+            Assert.Equal("none", Area(frame.TopLeft));
+            Assert.Equal("8,8,4,4", Area(frame.Middle));
         }
 
         [Fact]
@@ -103,7 +128,8 @@ namespace Syvezo.Tests
                 .Controls.OfType<WindowControlComponent>().ToArray();
             Control surface = controls[0].Parent;
             Assert.Equal(new Size(300, 200), surface.Size);
-            Assert.Equal(new[] { new Rectangle(20, 20, 100, 50), new Rectangle(150, 60, 120, 100) }, controls.Select(c => c.Bounds).ToArray());
+            Assert.Equal(3, controls.Length);
+            Assert.Equal(new[] { new Rectangle(20, 20, 100, 50), new Rectangle(150, 60, 120, 100) }, controls.Take(2).Select(c => c.Bounds).ToArray());
 
             using (Bitmap picture = new Bitmap(300, 200))
             {
@@ -117,6 +143,13 @@ namespace Syvezo.Tests
             {
                 controls[0].DrawToBitmap(picture, new Rectangle(0, 0, 100, 50));
                 Assert.Equal(ProgramRun.FrameColor.ToArgb(), picture.GetPixel(3, 3).ToArgb());
+            }
+            using (Bitmap picture = new Bitmap(100, 50))
+            using (Graphics graphics = Graphics.FromImage(picture))
+            {
+                graphics.SetClip(new Rectangle(0, 0, 20, 20));
+                ProgramRun.Raise(controls[0], "Paint", new PaintEventArgs(graphics, new Rectangle(0, 0, 20, 20)));
+                Assert.Equal(Color.LightBlue.ToArgb(), picture.GetPixel(15, 15).ToArgb());
             }
             Assert.NotNull(FileBroker.Files["windows.xml"].FindFirstElement("icon"));
             form.Close();

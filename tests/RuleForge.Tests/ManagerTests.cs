@@ -62,11 +62,13 @@ namespace Syvezo.Tests
                 "definition.xml", "<root>\r\n\t<name>Good Module</name>\r\n\t<author>Me</author>\r\n\t<ruleset>Gamma</ruleset>\r\n</root>",
                 "db.xml", "<root>\r\n\t<library>\r\n\t\t<categoryname>Tables</categoryname>\r\n\t</library>\r\n</root>");
             WriteModule("bad.mod", "db.xml", "<root />");
+            WriteModule("misc.mod", "definition.xml", "<root>\r\n\t<name>Loose</name>\r\n</root>", "db.xml", "<root />");
             MainForm form = ProgramRun.Start();
 
-            ProgramRun.Manage(form, new ModuleManager(), "good.mod").Close();
+            ProgramRun.Manage(form, new ModuleManager(), "good.mod", "misc.mod").Close();
+            Assert.NotNull(ProgramRun.Menu(form, "File", "Modules", "Misc", "misc.mod"));
             Assert.True(File.Exists(Path.Combine(ProgramRun.ModuleCache, "good", "definition.xml")));
-            Assert.Equal(1, Modules.Count);
+            Assert.Equal(2, Modules.Count);
             ModuleInformation module = Modules.GetModule(0);
             Assert.Equal(new[] { "good.mod", "Good Module", "Me", "Gamma", "Tables" },
                 new[] { module.Filename, module.Name, module.Author, module.RuleSet, module.Category });
@@ -75,16 +77,17 @@ namespace Syvezo.Tests
             RuleSetExplorer explorer = ProgramRun.Open(form, "Gamma");
             Assert.Equal("Good Module", ProgramRun.Node(explorer, "Gamma", "Modules").Nodes[0].Text);
 
-            Form dialog = ProgramRun.Manage(form, new ModuleManager(), "good.mod", "bad.mod");
+            Form dialog = ProgramRun.Manage(form, new ModuleManager(), "good.mod", "bad.mod", "misc.mod");
             Assert.True(dialog.Visible);
             Assert.Contains("bad.mod", ProgramRun.Find<Label>(dialog).Text);
             Assert.Contains("ERROR: Cannot find one or more module files", ProgramRun.OutputText(form));
-            Assert.Equal(1, Modules.Count);
+            Assert.Equal(2, Modules.Count);
             dialog.Close();
 
             ProgramRun.Manage(form, new ModuleManager()).Close();
             Assert.Equal(0, Modules.Count);
             Assert.Null(ProgramRun.Menu(form, "File", "Modules", "Gamma"));
+            Assert.Null(ProgramRun.Menu(form, "File", "Modules", "Misc"));
             form.Close();
         }
     }

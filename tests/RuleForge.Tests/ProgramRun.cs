@@ -46,6 +46,7 @@ namespace Syvezo.Tests
             "\t\t<sheetdata>\r\n\t\t\t<genericcontrol name=\"a\">\r\n\t\t\t\t<bounds>20,20,100,50</bounds>\r\n\t\t\t\t<frame><name>box</name></frame>\r\n" +
             "\t\t\t</genericcontrol>\r\n\t\t\t<genericcontrol name=\"b\">\r\n\t\t\t\t<bounds>150,60,120,100</bounds>\r\n" +
             "\t\t\t\t<frame><name>box</name><offset>2,2,2,2</offset></frame>\r\n\t\t\t\t<icon>dot</icon>\r\n\t\t\t</genericcontrol>\r\n" +
+            "\t\t\t<genericcontrol name=\"c\">\r\n\t\t\t\t<frame><name>box</name></frame>\r\n\t\t\t</genericcontrol>\r\n" +
             "\t\t</sheetdata>\r\n\t</windowclass>\r\n</root>\r\n";
 
         public static readonly Color FrameColor = Color.FromArgb(0, 0, 128);

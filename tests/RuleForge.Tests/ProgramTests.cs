@@ -116,6 +116,32 @@ namespace Syvezo.Tests
             ProgramRun.Open(form, "Broken");
 
             Assert.Contains("Error opening graphics.xml:" + System.Environment.NewLine + "Unquoted Attribute found.", ProgramRun.OutputText(form));
+
+            string folder = ProgramRun.WriteRuleSet("Nested", ProgramRun.BaseFile, "<root>\r\n\t<includefile source=\"broken.xml\" />\r\n</root>");
+            File.WriteAllText(Path.Combine(folder, "broken.xml"), "</root>\r\n");
+            ProgramRun.Answer("No");
+            RuleSetExplorer explorer = ProgramRun.Open(form, "Nested");
+            ProgramRun.Select(explorer, ProgramRun.Node(explorer, "Nested", "Include Files", "graphics.xml", "broken.xml"));
+            Assert.Contains("Error opening broken.xml:" + System.Environment.NewLine + "End element without start element.", ProgramRun.OutputText(form));
+            form.Close();
+        }
+
+        [Fact]
+        public void ADieBoxAndAFrameMissingTheirPartsAreShownAndEdited()
+        {
+            ProgramRun.WriteRuleSet("Parts", ProgramRun.BaseFile, "<root>\r\n\t<diebox />\r\n\t<framedef name=\"plain\" />\r\n</root>");
+            MainForm form = ProgramRun.Start();
+            RuleSetExplorer explorer = ProgramRun.Open(form, "Parts");
+            PropertyGrid grid = ProgramRun.Find<PropertyGrid>(ProgramRun.Pane<PropertyForm<Element>>(form));
+
+            ProgramRun.Select(explorer, ProgramRun.Node(explorer, "Parts", "Include Files", "graphics.xml", "diebox"));
+            Assert.Equal("", Assert.IsType<DieBoxWrapper>(grid.SelectedObject).FrameName);
+
+            ProgramRun.Select(explorer, ProgramRun.Node(explorer, "Parts", "Include Files", "graphics.xml", "plain"));
+            FrameDefWrapper frame = Assert.IsType<FrameDefWrapper>(grid.SelectedObject);
+            Assert.Equal("", frame.Bitmap);
+            frame.Bitmap = "frames/plain.png";
+            Assert.Equal("frames/plain.png", frame.Data.FindFirstElement("bitmap", false).FindAttribute("file").Value);
             form.Close();
         }
 

@@ -89,6 +89,24 @@ namespace Syvezo.Tests
         }
 
         [Fact]
+        public void ACommentOverSeveralLinesAndATagWithoutASpaceBeforeItsSlashAreRead()
+        {
+            Element root = Parse("<root>\r\n<!-- one\r\ntwo --><a/>\r\n</root>");
+
+            Assert.Equal("one\r\ntwo ", root.ChildElements[0].Value);
+            Assert.Equal("a", root.ChildElements[1].Name);
+        }
+
+        [Fact]
+        public void AnElementWithoutAValueIsCopied()
+        {
+            Element copy = new Element("b", null).Copy();
+
+            Assert.Equal("b", copy.Name);
+            Assert.Null(copy.Value);
+        }
+
+        [Fact]
         public void ElementsAndAttributesAreFoundAndRemoved()
         {
             FileParser parser = new FileParser(

@@ -86,6 +86,9 @@ namespace Syvezo.RuleForge.Imaging
 
 			InitializeComponent();
 
+			// The same placeholder as the default constructor's, kept when the element has no
+			// bitmap.
+			this.BackgroundImage = new Bitmap(200, 200);
 			this.ParseElement(source);
 		}
 
@@ -133,7 +136,9 @@ namespace Syvezo.RuleForge.Imaging
 			// Get the Frame Guide rectangles
 			Syvezo.Xml.Element elementRectangle;
 
-			// An area missing from the element keeps whatever value its field already had.
+			// An area missing from the element is undefined, whatever an earlier element set.
+			this.topLeft = this.top = this.topRight = this.left = this.middle = null;
+			this.right = this.bottomLeft = this.bottom = this.bottomRight = this.decal = null;
 			elementRectangle = sourceElement.FindFirstElement("topleft", false);
 			if (elementRectangle != null)
 			{
@@ -550,6 +555,7 @@ namespace Syvezo.RuleForge.Imaging
 				penDecal.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
 				g.FillRectangle(brushWindow, rectangle);
 				g.DrawRectangle(penDecal, rectangle);
+				penDecal.Dispose();
 			}
 
 			// The middle is drawn after the others, with a solid black outline and no fill, so it
@@ -561,14 +567,18 @@ namespace Syvezo.RuleForge.Imaging
 				penMiddle.Width = 1.0f;
 
 				g.DrawRectangle(penMiddle, rectangle);
+				penMiddle.Dispose();
 			}
 
 			if (this.dragNewFrame)
 			{
-				System.Drawing.Rectangle newFrame = new System.Drawing.Rectangle(this.mouseDownPoint, new Size(this.mouseX - this.mouseDownPoint.X, this.mouseY - this.mouseDownPoint.Y));
+				// Ordered per axis, so a drag up or to the left is outlined too.
+				Rectangle frame = this.GetNewFrameRectangle(this.mouseDownPoint, new Point(this.mouseX, this.mouseY));
+				System.Drawing.Rectangle newFrame = new System.Drawing.Rectangle(frame.X, frame.Y, frame.Width, frame.Height);
 				Pen penNewFrame = new Pen(Color.Green);
 				penNewFrame.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
 				g.DrawRectangle(penNewFrame, newFrame);
+				penNewFrame.Dispose();
 			}
 			else
 			{
@@ -581,8 +591,12 @@ namespace Syvezo.RuleForge.Imaging
 					selectionPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
 					rectangle = new System.Drawing.Rectangle(this.selectedRectangle.X, this.selectedRectangle.Y, this.selectedRectangle.Width, this.selectedRectangle.Height);
 					g.DrawRectangle(selectionPen, rectangle);
+					selectionPen.Dispose();
 				}
 			}
+
+			brushWindow.Dispose();
+			penBorder.Dispose();
 		}
 		#endregion
 
@@ -826,6 +840,11 @@ namespace Syvezo.RuleForge.Imaging
 				this.BottomRight = this.selectedRectangle;
 			else if (this.selectedRectangleArea == RectangleAreas.Decal)
 				this.Decal = this.selectedRectangle;
+
+			// The setter above and the one in NullifyRectangle each pushed an entry. The entry
+			// InitNewFrame pushed at mouse down is the one that undoes the whole drag.
+			this.undoData.Pop();
+			this.undoData.Pop();
 
 			this.Refresh();
 
@@ -1379,8 +1398,16 @@ namespace Syvezo.RuleForge.Imaging
 			{
 				// For each area that has been defined, get the existing element (if any) and set attributes; create & add new element if none exists
 				Syvezo.Xml.Element element;
-				// Only defined areas are written. A null area leaves any element already in the
-				// XML as it is.
+				// An area that is now undefined but whose element still holds a rectangle was
+				// deleted, so its element is removed. Elements without a rectangle stay.
+				foreach (RectangleAreas area in Enum.GetValues(typeof(RectangleAreas)))
+				{
+					element = this.sourceElement.FindFirstElement(area.ToString(), false);
+					if (area != RectangleAreas.None && element != null && this.GetRectangleFromArea(area) == null && element.FindAttribute("rect") != null)
+					{
+						this.sourceElement.ChildElements.Remove(element);
+					}
+				}
 				if (this.topLeft != null)
 				{
 					element = this.sourceElement.FindFirstElement("topleft", false);
@@ -1528,12 +1555,14 @@ namespace Syvezo.RuleForge.Imaging
 		private void SetElementRectangle(Syvezo.Xml.Element element, Rectangle rectangle)
 		{
 			Syvezo.Xml.Attribute rectangleAttribute = element.FindAttribute("rect");
-			// Only an existing rect attribute is updated; an element without one is left
-			// unchanged.
-			if (rectangleAttribute != null)
+			// An element without a rect attribute gets one.
+			if (rectangleAttribute == null)
 			{
-				rectangleAttribute.Value = rectangle.X + "," + rectangle.Y + "," + rectangle.Width + "," + rectangle.Height;
+				rectangleAttribute = new Syvezo.Xml.Attribute();
+				rectangleAttribute.Name = "rect";
+				element.Attributes.Add(rectangleAttribute);
 			}
+			rectangleAttribute.Value = rectangle.X + "," + rectangle.Y + "," + rectangle.Width + "," + rectangle.Height;
 		}
 		#endregion
 

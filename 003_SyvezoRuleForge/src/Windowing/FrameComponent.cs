@@ -35,8 +35,7 @@ namespace Syvezo.RuleForge.Windowing
 
         public FrameComponent(string frameName, Rectangle area)
         {
-            // Only used for the top-edge width clamp below. Paint replaces it with the surface's
-            // visible bounds.
+            // The surface the frame is laid out on. It also clamps the top edge's width below.
             this.area = area;
 
             //Pull the frame from the CurrentRuleSet using the indicated frameName
@@ -60,9 +59,10 @@ namespace Syvezo.RuleForge.Windowing
                     new Rectangle(frameDef.TopRight.X, frameDef.TopRight.Y,
                         frameDef.TopRight.Width, frameDef.TopRight.Height), GraphicsUnit.Pixel);
 
-                //Check for potential width issues
+                //Check for potential width issues; a surface narrower than both corners keeps one
+                //pixel of the top edge.
                 if (frameDef.Top.Width > area.Width - topLeft.Width - topRight.Width)
-                { top = new Bitmap(area.Width - topLeft.Width - topRight.Width, frameDef.Top.Height); }
+                { top = new Bitmap(System.Math.Max(1, area.Width - topLeft.Width - topRight.Width), frameDef.Top.Height); }
                 else
                 { top = new Bitmap(frameDef.Top.Width, frameDef.Top.Height); }
                 g = Graphics.FromImage(top);
@@ -116,15 +116,16 @@ namespace Syvezo.RuleForge.Windowing
                         new Rectangle(frameDef.Decal.X, frameDef.Decal.Y, 
                             frameDef.Decal.Width, frameDef.Decal.Height), GraphicsUnit.Pixel);
                 }
+
+                // The slices are copies, so the file's image is released.
+                frameImage.Dispose();
             }
         }
 
         public void Paint(Graphics graphics)
         {
-            // The layout follows the visible clip bounds, not the constructor's area, so the frame
-            // fills whatever surface it is painted on.
-            area = new Rectangle(0, 0, (int)graphics.VisibleClipBounds.Width, (int)graphics.VisibleClipBounds.Height);
-
+            // The layout follows the constructor's area, not the clip bounds, so a partial repaint
+            // draws the frame at its full size.
             //Nothing to draw when the frame was not found in the rule set
             if (topLeft == null || topRight == null || bottomLeft == null)
             { return; }

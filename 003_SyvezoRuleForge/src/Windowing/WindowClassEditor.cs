@@ -62,9 +62,6 @@ namespace Syvezo.RuleForge.Windowing
         {
             if (this.frame != null)
             {
-                // The frame lays itself out over the visible clip, so a partial repaint is drawn
-                // with the whole surface visible.
-                e.Graphics.ResetClip();
                 this.frame.Paint(e.Graphics);
             }
         }
