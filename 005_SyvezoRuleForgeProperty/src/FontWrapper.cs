@@ -19,26 +19,31 @@ namespace Syvezo.RuleForge.Property
 		Description("The filename of the font file.")]
 		public string File
 		{
-			get {return this.fgfFileName.Value;}
-			set { fgfFileName.Value = value; }
+			// Missing attributes read as empty strings and ignore edits; nothing is created.
+			get {if(this.fgfFileName != null) return this.fgfFileName.Value; return "";}
+			set {if(this.fgfFileName != null) fgfFileName.Value = value; }
 		}
 		[Category("Font"),
 		Description("The RGB color of the font in the format #RRGGBB.")]
 		public string Color
 		{
-			get {return this.colorValue.Value;}
-			set { colorValue.Value = value; }
+			get {if(this.colorValue != null) return this.colorValue.Value; return "";}
+			set {if(this.colorValue != null) colorValue.Value = value; }
 		}
 		#endregion
 		#region Ctor
 		public FontWrapper(Element element) {
 			this.element = element;
-			// Both children must exist, because FindAttribute is called on them without null
-			// checks. The attributes must also exist, since the getters dereference them.
+			// Each child is optional. A missing child leaves its field null, and the matching
+			// property then reads as empty.
 			Element el = element.FindFirstElement("fgffile", false);
-			fgfFileName = el.FindAttribute("name");
+			if(el != null){
+				fgfFileName = el.FindAttribute("name");
+			}
 			Element el2 = element.FindFirstElement("color", false);
-			colorValue = el2.FindAttribute("value");
+			if(el2 != null){
+				colorValue = el2.FindAttribute("value");
+			}
 
 		}
 		#endregion

@@ -191,8 +191,7 @@ namespace Syvezo.RuleForge.Property
 				bottom = el.FindAttribute("rect");
 			}
 			// This lookup uses the mixed-case name "bottomRight", while the setter creates
-			// "bottomright". Whether they match depends on how FindFirstElement compares names,
-			// and that is not shown.
+			// "bottomright". FindFirstElement compares names ignoring case, so they match.
 			el = frameDef.FindFirstElement("bottomRight", false);
 			if(el != null){
 				bottomRight = el.FindAttribute("rect");

@@ -66,18 +66,24 @@ namespace Syvezo.RuleForge.Property
 		public PollBoxWrapper(Element element) {
 			this.hasChanged= false;
 			this.element = element;
-			// The frame, margin and icons children must all exist. Only missing attributes on them
-			// are tolerated, because FindAttribute is called on each child without a null check.
+			// Each child is optional. A missing child leaves its fields null, and the matching
+			// properties then read as empty.
 			Element el = element.FindFirstElement("frame", false);
-			this.frameName = el.FindAttribute("name");
+			if(el != null){
+				this.frameName = el.FindAttribute("name");
+			}
 			
 			el = element.FindFirstElement("margin", false);
-			this.marginValue = el.FindAttribute("value");
-			this.marginNumberTail = el.FindAttribute("numbertailmargin");
+			if(el != null){
+				this.marginValue = el.FindAttribute("value");
+				this.marginNumberTail = el.FindAttribute("numbertailmargin");
+			}
 			
 			el = element.FindFirstElement("icons", false);
-			this.emptyIcon = el.FindAttribute("empty");
-			this.checkedIcon = el.FindAttribute("checked");
+			if(el != null){
+				this.emptyIcon = el.FindAttribute("empty");
+				this.checkedIcon = el.FindAttribute("checked");
+			}
 
 		}
 		#endregion

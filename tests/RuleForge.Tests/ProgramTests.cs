@@ -127,15 +127,20 @@ namespace Syvezo.Tests
         }
 
         [Fact]
-        public void ADieBoxAndAFrameMissingTheirPartsAreShownAndEdited()
+        public void ElementsMissingTheirPartsAreShownAndEdited()
         {
-            ProgramRun.WriteRuleSet("Parts", ProgramRun.BaseFile, "<root>\r\n\t<diebox />\r\n\t<framedef name=\"plain\" />\r\n</root>");
+            ProgramRun.WriteRuleSet("Parts", ProgramRun.BaseFile, "<root>\r\n\t<diebox />\r\n\t<pollbox />\r\n" +
+                "\t<font name=\"f\"><fgffile name=\"x.fgf\" /></font>\r\n\t<framedef name=\"plain\" />\r\n</root>");
             MainForm form = ProgramRun.Start();
             RuleSetExplorer explorer = ProgramRun.Open(form, "Parts");
             PropertyGrid grid = ProgramRun.Find<PropertyGrid>(ProgramRun.Pane<PropertyForm<Element>>(form));
 
             ProgramRun.Select(explorer, ProgramRun.Node(explorer, "Parts", "Include Files", "graphics.xml", "diebox"));
             Assert.Equal("", Assert.IsType<DieBoxWrapper>(grid.SelectedObject).FrameName);
+            ProgramRun.Select(explorer, ProgramRun.Node(explorer, "Parts", "Include Files", "graphics.xml", "pollbox"));
+            Assert.Equal("", Assert.IsType<PollBoxWrapper>(grid.SelectedObject).FrameName);
+            ProgramRun.Select(explorer, ProgramRun.Node(explorer, "Parts", "Include Files", "graphics.xml", "f"));
+            Assert.Equal("", Assert.IsType<FontWrapper>(grid.SelectedObject).Color);
 
             ProgramRun.Select(explorer, ProgramRun.Node(explorer, "Parts", "Include Files", "graphics.xml", "plain"));
             FrameDefWrapper frame = Assert.IsType<FrameDefWrapper>(grid.SelectedObject);
