@@ -96,6 +96,9 @@ namespace Syvezo.Tests
             Assert.Contains("<decal rect=\"10,12,10,18\" />", saved);
             Assert.Contains("<top rect=\"8,0,32,8\" />", saved);
             Assert.DoesNotContain("<topleft", saved);
+
+            ProgramRun.DoubleClick(explorer, ProgramRun.Node(explorer, "Frames", "Include Files", "windows.xml", "sheet"));
+            Assert.NotNull(ProgramRun.Pane<WindowClassEditor>(form));
             form.Close();
         }
 

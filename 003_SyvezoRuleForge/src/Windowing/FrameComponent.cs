@@ -47,64 +47,93 @@ namespace Syvezo.RuleForge.Windowing
                 frameDef = new FrameDefinition(CurrentRuleSet.Frames[frameName]);
 
                 //Pull the image code here for each of the parts
-                topLeft = new Bitmap(frameDef.TopLeft.Width, frameDef.TopLeft.Height);
-                Graphics g = Graphics.FromImage(topLeft);
-                g.DrawImage(frameImage, new Rectangle(0, 0, topLeft.Width, topLeft.Height),
-                    new Rectangle(frameDef.TopLeft.X, frameDef.TopLeft.Y, 
-                        frameDef.TopLeft.Width, frameDef.TopLeft.Height), GraphicsUnit.Pixel);
+                // A part the frame lacks stays null, and Paint skips it.
+                Graphics g;
+                if (frameDef.TopLeft != null)
+                {
+                    topLeft = new Bitmap(frameDef.TopLeft.Width, frameDef.TopLeft.Height);
+                    g = Graphics.FromImage(topLeft);
+                    g.DrawImage(frameImage, new Rectangle(0, 0, topLeft.Width, topLeft.Height),
+                        new Rectangle(frameDef.TopLeft.X, frameDef.TopLeft.Y, 
+                            frameDef.TopLeft.Width, frameDef.TopLeft.Height), GraphicsUnit.Pixel);
+                }
 
-                topRight = new Bitmap(frameDef.TopRight.Width, frameDef.TopRight.Height);
-                g = Graphics.FromImage(topRight);
-                g.DrawImage(frameImage, new Rectangle(0, 0, topRight.Width, topRight.Height),
-                    new Rectangle(frameDef.TopRight.X, frameDef.TopRight.Y,
-                        frameDef.TopRight.Width, frameDef.TopRight.Height), GraphicsUnit.Pixel);
+                if (frameDef.TopRight != null)
+                {
+                    topRight = new Bitmap(frameDef.TopRight.Width, frameDef.TopRight.Height);
+                    g = Graphics.FromImage(topRight);
+                    g.DrawImage(frameImage, new Rectangle(0, 0, topRight.Width, topRight.Height),
+                        new Rectangle(frameDef.TopRight.X, frameDef.TopRight.Y,
+                            frameDef.TopRight.Width, frameDef.TopRight.Height), GraphicsUnit.Pixel);
+                }
 
                 //Check for potential width issues; a surface narrower than both corners keeps one
                 //pixel of the top edge.
-                if (frameDef.Top.Width > area.Width - topLeft.Width - topRight.Width)
-                { top = new Bitmap(System.Math.Max(1, area.Width - topLeft.Width - topRight.Width), frameDef.Top.Height); }
-                else
-                { top = new Bitmap(frameDef.Top.Width, frameDef.Top.Height); }
-                g = Graphics.FromImage(top);
-                g.DrawImage(frameImage, new Rectangle(0, 0, top.Width, top.Height),
-                    new Rectangle(frameDef.Top.X, frameDef.Top.Y,
-                        frameDef.Top.Width, frameDef.Top.Height), GraphicsUnit.Pixel);
+                if (frameDef.Top != null && topLeft != null && topRight != null)
+                {
+                    if (frameDef.Top.Width > area.Width - topLeft.Width - topRight.Width)
+                    { top = new Bitmap(System.Math.Max(1, area.Width - topLeft.Width - topRight.Width), frameDef.Top.Height); }
+                    else
+                    { top = new Bitmap(frameDef.Top.Width, frameDef.Top.Height); }
+                    g = Graphics.FromImage(top);
+                    g.DrawImage(frameImage, new Rectangle(0, 0, top.Width, top.Height),
+                        new Rectangle(frameDef.Top.X, frameDef.Top.Y,
+                            frameDef.Top.Width, frameDef.Top.Height), GraphicsUnit.Pixel);
+                }
 
-                left = new Bitmap(frameDef.Left.Width, frameDef.Left.Height);
-                g = Graphics.FromImage(left);
-                g.DrawImage(frameImage, new Rectangle(0, 0, left.Width, left.Height),
-                    new Rectangle(frameDef.Left.X, frameDef.Left.Y, 
-                        frameDef.Left.Width, frameDef.Left.Height), GraphicsUnit.Pixel);
+                if (frameDef.Left != null)
+                {
+                    left = new Bitmap(frameDef.Left.Width, frameDef.Left.Height);
+                    g = Graphics.FromImage(left);
+                    g.DrawImage(frameImage, new Rectangle(0, 0, left.Width, left.Height),
+                        new Rectangle(frameDef.Left.X, frameDef.Left.Y, 
+                            frameDef.Left.Width, frameDef.Left.Height), GraphicsUnit.Pixel);
+                }
 
-                middle = new Bitmap(frameDef.Middle.Width, frameDef.Middle.Height);
-                g = Graphics.FromImage(middle);
-                g.DrawImage(frameImage, new Rectangle(0, 0, middle.Width, middle.Height),
-                    new Rectangle(frameDef.Middle.X, frameDef.Middle.Y,
-                        frameDef.Middle.Width, frameDef.Middle.Height), GraphicsUnit.Pixel);
+                if (frameDef.Middle != null)
+                {
+                    middle = new Bitmap(frameDef.Middle.Width, frameDef.Middle.Height);
+                    g = Graphics.FromImage(middle);
+                    g.DrawImage(frameImage, new Rectangle(0, 0, middle.Width, middle.Height),
+                        new Rectangle(frameDef.Middle.X, frameDef.Middle.Y,
+                            frameDef.Middle.Width, frameDef.Middle.Height), GraphicsUnit.Pixel);
+                }
 
-                right = new Bitmap(frameDef.Right.Width, frameDef.Right.Height);
-                g = Graphics.FromImage(right);
-                g.DrawImage(frameImage, new Rectangle(0, 0, right.Width, right.Height),
-                    new Rectangle(frameDef.Right.X, frameDef.Right.Y,
-                        frameDef.Right.Width, frameDef.Right.Height), GraphicsUnit.Pixel);
+                if (frameDef.Right != null)
+                {
+                    right = new Bitmap(frameDef.Right.Width, frameDef.Right.Height);
+                    g = Graphics.FromImage(right);
+                    g.DrawImage(frameImage, new Rectangle(0, 0, right.Width, right.Height),
+                        new Rectangle(frameDef.Right.X, frameDef.Right.Y,
+                            frameDef.Right.Width, frameDef.Right.Height), GraphicsUnit.Pixel);
+                }
 
-                bottomLeft = new Bitmap(frameDef.BottomLeft.Width, frameDef.BottomLeft.Height);
-                g = Graphics.FromImage(bottomLeft);
-                g.DrawImage(frameImage, new Rectangle(0, 0, bottomLeft.Width, bottomLeft.Height),
-                    new Rectangle(frameDef.BottomLeft.X, frameDef.BottomLeft.Y,
-                        frameDef.BottomLeft.Width, frameDef.BottomLeft.Height), GraphicsUnit.Pixel);
+                if (frameDef.BottomLeft != null)
+                {
+                    bottomLeft = new Bitmap(frameDef.BottomLeft.Width, frameDef.BottomLeft.Height);
+                    g = Graphics.FromImage(bottomLeft);
+                    g.DrawImage(frameImage, new Rectangle(0, 0, bottomLeft.Width, bottomLeft.Height),
+                        new Rectangle(frameDef.BottomLeft.X, frameDef.BottomLeft.Y,
+                            frameDef.BottomLeft.Width, frameDef.BottomLeft.Height), GraphicsUnit.Pixel);
+                }
 
-                bottom = new Bitmap(frameDef.Bottom.Width, frameDef.Bottom.Height);
-                g = Graphics.FromImage(bottom);
-                g.DrawImage(frameImage, new Rectangle(0, 0, bottom.Width, bottom.Height),
-                    new Rectangle(frameDef.Bottom.X, frameDef.Bottom.Y,
-                        frameDef.Bottom.Width, frameDef.Bottom.Height), GraphicsUnit.Pixel);
+                if (frameDef.Bottom != null)
+                {
+                    bottom = new Bitmap(frameDef.Bottom.Width, frameDef.Bottom.Height);
+                    g = Graphics.FromImage(bottom);
+                    g.DrawImage(frameImage, new Rectangle(0, 0, bottom.Width, bottom.Height),
+                        new Rectangle(frameDef.Bottom.X, frameDef.Bottom.Y,
+                            frameDef.Bottom.Width, frameDef.Bottom.Height), GraphicsUnit.Pixel);
+                }
 
-                bottomRight = new Bitmap(frameDef.BottomRight.Width, frameDef.BottomRight.Height);
-                g = Graphics.FromImage(bottomRight);
-                g.DrawImage(frameImage, new Rectangle(0, 0, bottomRight.Width, bottomRight.Height),
-                    new Rectangle(frameDef.BottomRight.X, frameDef.BottomRight.Y,
-                        frameDef.BottomRight.Width, frameDef.BottomRight.Height), GraphicsUnit.Pixel);
+                if (frameDef.BottomRight != null)
+                {
+                    bottomRight = new Bitmap(frameDef.BottomRight.Width, frameDef.BottomRight.Height);
+                    g = Graphics.FromImage(bottomRight);
+                    g.DrawImage(frameImage, new Rectangle(0, 0, bottomRight.Width, bottomRight.Height),
+                        new Rectangle(frameDef.BottomRight.X, frameDef.BottomRight.Y,
+                            frameDef.BottomRight.Width, frameDef.BottomRight.Height), GraphicsUnit.Pixel);
+                }
 
                 // The decal is optional. When it is absent the field stays null and Paint skips
                 // it.
