@@ -323,7 +323,7 @@ namespace Syvezo.CodeBox
             int i,SStart,SLength,TopLine;
             int Offset = 0;
             int Depth = 0;
-            LineContext OccurrencesFound = LineContext.Whitespace;
+            LineContext TokenContext = LineContext.Whitespace;
             LineContext Context = LineContext.Unknown;
             bool shifted;
 
@@ -397,16 +397,16 @@ namespace Syvezo.CodeBox
                     switch (temp.Type)
                     {
                         case "comment":
-                            OccurrencesFound = LineContext.Comment;
+                            TokenContext = LineContext.Comment;
                             break;
                         case "whitespace":
-                            OccurrencesFound = LineContext.Whitespace;
+                            TokenContext = LineContext.Whitespace;
                             break;
                         case "string":
-                            OccurrencesFound = LineContext.String;
+                            TokenContext = LineContext.String;
                             break;
                         default:
-                            OccurrencesFound = LineContext.Unknown;
+                            TokenContext = LineContext.Unknown;
                             break;
                     }
 
@@ -417,9 +417,9 @@ namespace Syvezo.CodeBox
                     {
                         i++;
                         Context = Info[i].Context;
-                        if (OccurrencesFound != Info[i].Context)
+                        if (TokenContext != Info[i].Context)
                         {
-                            Info[i].Context = OccurrencesFound;
+                            Info[i].Context = TokenContext;
                         }
                         if (Info[i].Depth != Depth)
                         {
@@ -466,7 +466,7 @@ namespace Syvezo.CodeBox
 
                 // Reset so that a following token with no newline does not carry over this token's
                 // context.
-                OccurrencesFound = LineContext.Whitespace;
+                TokenContext = LineContext.Whitespace;
             }
 
             Application.DoEvents();

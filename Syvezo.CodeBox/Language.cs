@@ -257,19 +257,19 @@ namespace Syvezo.CodeBox
 
 
                     // get the token classes
-                    List<Element> equates = e.FindAll("tokenClass", true);
-                    foreach (Element equate in equates)
+                    List<Element> tokenClassElements = e.FindAll("tokenClass", true);
+                    foreach (Element tokenClassElement in tokenClassElements)
                     {
-                        TokenClass tokenClass = new TokenClass(equate.ToString(), IsCaseSensitive);
+                        TokenClass tokenClass = new TokenClass(tokenClassElement.ToString(), IsCaseSensitive);
                         // A duplicate token class or production name makes Add throw, which
                         // rejects the definition.
                         this.tokenClasses.Add(tokenClass.Name, tokenClass);
                     }
                     // load productions
-                    List<Element> productions = e.FindAll("production", true);
-                    foreach (Element equate in productions)
+                    List<Element> productionElements = e.FindAll("production", true);
+                    foreach (Element productionElement in productionElements)
                     {
-                        Production production = new Production(equate.ToString());
+                        Production production = new Production(productionElement.ToString());
                         this.productions.Add(production.Name, production);
                     }
 

@@ -46,11 +46,11 @@ namespace Syvezo.CodeBox {
 				case '(':
 					Type = ItemType.Alternation;
 					while (true) {
-						PatternList temp = new PatternList();
+						PatternList alternate = new PatternList();
 						// Parse consumes one alternative and returns the rest, which must start
 						// with '|' or ')'.
-						source = temp.Parse(source);
-						Alternates.Add(temp);
+						source = alternate.Parse(source);
+						Alternates.Add(alternate);
 						if (source[0] == ')') {
 							// Text after the closing ')' is discarded here.
 							source = source.Substring(1);
@@ -86,11 +86,11 @@ namespace Syvezo.CodeBox {
 					return "{ " + Pattern.ToString() + " }";
 				case ItemType.Alternation:
 					string str = "";
-					foreach (PatternList PL in Alternates) {
+					foreach (PatternList alternate in Alternates) {
 						if (str == "")
-							str = PL.ToString();
+							str = alternate.ToString();
 						else
-							str += " | " + PL.ToString();
+							str += " | " + alternate.ToString();
 					}
 					return "( " + str + " )";
 				default:

@@ -133,9 +133,9 @@ namespace Syvezo.CodeBox
                         // alternates, and any closer other than | or ) throws.
                         while (true)
                         {
-                            PatternList x = new PatternList();
-                            source = x.Parse(source);
-                            p.Alternates.Add(x);
+                            PatternList alternate = new PatternList();
+                            source = alternate.Parse(source);
+                            p.Alternates.Add(alternate);
                             if (source[0] == ')') { source = source.Substring(1); break; }
                             if (source[0] != '|') { throw new Exception("Expected | or ) in alternation pattern"); }
                             else { source = source.Substring(1); }
