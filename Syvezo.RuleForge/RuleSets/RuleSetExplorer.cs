@@ -153,44 +153,43 @@ namespace Syvezo.RuleForge.RuleSets
             }
 			
 			// Desktop Frame ->
-			Element element1 = FileBroker.Files["base.xml"].FindFirstElement("desktopframe");
+			Element desktopElement = FileBroker.Files["base.xml"].FindFirstElement("desktopframe");
 			
-			TreeNode node1 = new TreeNode("Desktop");
-			node1.Name = "Desktop";
-			node1.ImageKey = "image";
-			node1.SelectedImageKey = "image";
-			node1.Tag = element1;
+			TreeNode desktopNode = new TreeNode("Desktop");
+			desktopNode.Name = "Desktop";
+			desktopNode.ImageKey = "image";
+			desktopNode.SelectedImageKey = "image";
+			desktopNode.Tag = desktopElement;
 			                                        
-			propertyNode.Nodes.Add(node1);
+			propertyNode.Nodes.Add(desktopNode);
 			
 			// TokenRoot ->
-			Element element2 = FileBroker.Files["base.xml"].FindFirstElement("tokenroot");
+			Element tokenRootElement = FileBroker.Files["base.xml"].FindFirstElement("tokenroot");
 			
-			TreeNode node2 = new TreeNode("Token Root");
-			node2.Name = "TokenRoot";
-			node2.ImageKey = "folder";
-			node2.SelectedImageKey = "folder";
-			node2.Tag = element2;
+			TreeNode tokenRootNode = new TreeNode("Token Root");
+			tokenRootNode.Name = "TokenRoot";
+			tokenRootNode.ImageKey = "folder";
+			tokenRootNode.SelectedImageKey = "folder";
+			tokenRootNode.Tag = tokenRootElement;
 			
-			propertyNode.Nodes.Add(node2);
+			propertyNode.Nodes.Add(tokenRootNode);
 			
 			// ImportInfo ->
-			Element element3 = FileBroker.Files["base.xml"].FindFirstElement("importinfo");
+			Element importInfoElement = FileBroker.Files["base.xml"].FindFirstElement("importinfo");
 			
-			TreeNode node3 = new TreeNode("Import Info");
-			node3.Name = "ImportInfo";
-			node3.ImageKey = "database";
-			node3.SelectedImageKey = "database";
-			node3.Tag = element3;
+			TreeNode importInfoNode = new TreeNode("Import Info");
+			importInfoNode.Name = "ImportInfo";
+			importInfoNode.ImageKey = "database";
+			importInfoNode.SelectedImageKey = "database";
+			importInfoNode.Tag = importInfoElement;
 			
-			propertyNode.Nodes.Add(node3);
+			propertyNode.Nodes.Add(importInfoNode);
 			
 			List<Element> elements = FileBroker.Files["base.xml"].FindAll("acceptfrom", "ruleset");
 			
              foreach (Element element in elements)
              {
-                 Attribute attribute = new Attribute();
-                 attribute = element.FindAttribute("ruleset");
+                 Attribute attribute = element.FindAttribute("ruleset");
                  if (attribute != null)
                  {
                      TreeNode node = new TreeNode(attribute.Value);
@@ -198,7 +197,7 @@ namespace Syvezo.RuleForge.RuleSets
                      node.ImageKey = "ruleset";
                      node.SelectedImageKey = "ruleset";
                      node.Tag = element;
-                     node3.Nodes.Add(node);
+                     importInfoNode.Nodes.Add(node);
                  }
              }
         }
@@ -266,15 +265,15 @@ namespace Syvezo.RuleForge.RuleSets
                 foreach (Element element in elements)
                 {
                     // This placeholder text is used when a script has no name attribute.
-                    string path = "script [no name attribute]";
+                    string name = "script [no name attribute]";
                     Attribute attribute = element.FindAttribute("name");
 					
                     if (attribute != null)
                     {
-                        path = attribute.Value;
+                        name = attribute.Value;
                     }
 					
-					TreeNode node = new TreeNode(path);
+					TreeNode node = new TreeNode(name);
 					node.Name = "script";
 					node.ImageKey = "script";
 					node.SelectedImageKey = "script";
