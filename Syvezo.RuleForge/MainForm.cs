@@ -29,7 +29,7 @@ namespace Syvezo.RuleForge
         #endregion
 
         #region Windows Generated Vars
-        //Windows Generatd Components
+        //Windows Generated Components
         private System.Windows.Forms.StatusStrip statusStrip;
         private System.Windows.Forms.MenuStrip menuStrip;
         private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
@@ -37,14 +37,14 @@ namespace Syvezo.RuleForge
         private DockPanel dockPanel;
         private System.Windows.Forms.ToolStripMenuItem ruleSetsToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripMenuItem2;
-        private System.Windows.Forms.ToolStripMenuItem manageToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem manageRuleSetsToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripMenuItem1;
         private System.Windows.Forms.ToolStripMenuItem modulesToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripMenuItem3;
-        private System.Windows.Forms.ToolStripMenuItem manageToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem manageModulesToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem viewToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem ruleSetExplorerToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem propertyWindowToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem imageViewerToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem outputToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem helpToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem saveRuleSetToolStripMenuItem;
@@ -162,7 +162,6 @@ namespace Syvezo.RuleForge
             this.ruleSetExplorer   = new RuleSetExplorer();
             this.elementPropertyForm     = new PropertyForm<Element>();
 
-            this.outputForm       = new OutputForm();
             this.imageViewer            = new ImageViewer();
             // Closing only hides the viewer, so the same instance can be shown again by the
             // handlers below.
@@ -218,7 +217,7 @@ namespace Syvezo.RuleForge
             Globals.RuleSets.RemoveRuleSet(ruleSet);
         }
 
-        /// <summary>Adds a modulte to the menu of available modules.</summary>
+        /// <summary>Adds a module to the menu of available modules.</summary>
         internal bool AddModule(string moduleName)
         {
             // Nothing reaches Globals.Modules or the menu until both files parse, so a false
@@ -295,14 +294,13 @@ namespace Syvezo.RuleForge
             Element element = definitionFileParser.FindFirstElement("name");
             if (element != null)
             {
-                // The found element is assumed to be a NameValueBase; any other type throws here.
-                mi.Name = ((NameValueBase)element).Value;
+                mi.Name = element.Value;
             }
 
             element = definitionFileParser.FindFirstElement("author");
             if (element != null)
             {
-                mi.Author = ((NameValueBase)element).Value;
+                mi.Author = element.Value;
             }
 
             Element ruleSetElement = definitionFileParser.FindFirstElement("ruleset");
@@ -311,7 +309,7 @@ namespace Syvezo.RuleForge
             string  ruleSetName = "Misc";
             if (ruleSetElement != null)
             {
-                ruleSetName = ((NameValueBase)ruleSetElement).Value;
+                ruleSetName = ruleSetElement.Value;
                 mi.RuleSet = ruleSetName;
             }
 
@@ -345,7 +343,7 @@ namespace Syvezo.RuleForge
             element = dataFileParser.FindFirstElement("categoryname");
             if (element != null)
             {
-                mi.Category = ((NameValueBase)element).Value;
+                mi.Category = element.Value;
             }
 
             if (File.Exists(moduleCachePath + "\\thumbnail.png"))
@@ -383,7 +381,7 @@ namespace Syvezo.RuleForge
             return true; // We have successfully added the module
         }
 
-        /// <summary>Removes a modulte from the menu of available modules.</summary>
+        /// <summary>Removes a module from the menu of available modules.</summary>
         internal void RemoveModule(Globals.ModuleInformation mi)
         {
             // A module without a rule set sits under "Misc", as AddModule put it.
@@ -441,18 +439,18 @@ namespace Syvezo.RuleForge
             this.Close();
         }
 
-        private void manageToolStripMenuItem_Click(object sender, EventArgs e)
+        private void manageRuleSetsToolStripMenuItem_Click(object sender, EventArgs e)
         {
             RuleSetManager ruleSetManager = new RuleSetManager();
             ruleSetManager.ShowDialog(this);
             ruleSetManager.Dispose();
         }
 
-        private void manageToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void manageModulesToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ModuleManager ruleSetManager = new ModuleManager();
-            ruleSetManager.ShowDialog(this);
-            ruleSetManager.Dispose();
+            ModuleManager moduleManager = new ModuleManager();
+            moduleManager.ShowDialog(this);
+            moduleManager.Dispose();
         }
 
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
@@ -490,10 +488,9 @@ namespace Syvezo.RuleForge
             }
         }
 
-        private void propertyWindowToolStripMenuItem_Click(object sender, EventArgs e)
+        private void imageViewerToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            // This handler belongs to the item labelled "Image Viewer" and shows the image viewer
-            // as a document.
+            // The image viewer is shown as a document only when it is not already active.
             if (!this.imageViewer.IsActivated)
             {
                 this.imageViewer.Show(this.dockPanel, DockState.Document);
@@ -538,14 +535,13 @@ namespace Syvezo.RuleForge
 
         #region Class Methods
 
-        /// <summary>Saves all the active files in the rulset.</summary>
+        /// <summary>Saves all the active files in the ruleset.</summary>
         private static void SaveRuleSet()
         {
             // Every file parser in FileBroker.Files is saved, whether it changed or not.
-            foreach (KeyValuePair<string, FileParser> files in FileBroker.Files)
+            foreach (KeyValuePair<string, FileParser> file in FileBroker.Files)
             {
-                FileParser fileParse = files.Value;
-                fileParse.Save();
+                file.Value.Save();
             }
         }
 
@@ -602,10 +598,10 @@ namespace Syvezo.RuleForge
             this.fileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.ruleSetsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem2 = new System.Windows.Forms.ToolStripSeparator();
-            this.manageToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.manageRuleSetsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.modulesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem3 = new System.Windows.Forms.ToolStripSeparator();
-            this.manageToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.manageModulesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripSeparator();
             this.saveRuleSetToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.closeRuleSetToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -613,7 +609,7 @@ namespace Syvezo.RuleForge
             this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.viewToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.ruleSetExplorerToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.propertyWindowToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.imageViewerToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.outputToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.dockPanel = new Syvezo.Windows.Forms.DockPanel();
@@ -659,7 +655,7 @@ namespace Syvezo.RuleForge
             // 
             this.ruleSetsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolStripMenuItem2,
-            this.manageToolStripMenuItem});
+            this.manageRuleSetsToolStripMenuItem});
             this.ruleSetsToolStripMenuItem.Name = "ruleSetsToolStripMenuItem";
             this.ruleSetsToolStripMenuItem.Size = new System.Drawing.Size(152, 22);
             this.ruleSetsToolStripMenuItem.Text = "&RuleSets";
@@ -669,18 +665,18 @@ namespace Syvezo.RuleForge
             this.toolStripMenuItem2.Name = "toolStripMenuItem2";
             this.toolStripMenuItem2.Size = new System.Drawing.Size(123, 6);
             // 
-            // manageToolStripMenuItem
+            // manageRuleSetsToolStripMenuItem
             // 
-            this.manageToolStripMenuItem.Name = "manageToolStripMenuItem";
-            this.manageToolStripMenuItem.Size = new System.Drawing.Size(126, 22);
-            this.manageToolStripMenuItem.Text = "Manage...";
-            this.manageToolStripMenuItem.Click += new System.EventHandler(this.manageToolStripMenuItem_Click);
+            this.manageRuleSetsToolStripMenuItem.Name = "manageRuleSetsToolStripMenuItem";
+            this.manageRuleSetsToolStripMenuItem.Size = new System.Drawing.Size(126, 22);
+            this.manageRuleSetsToolStripMenuItem.Text = "Manage...";
+            this.manageRuleSetsToolStripMenuItem.Click += new System.EventHandler(this.manageRuleSetsToolStripMenuItem_Click);
             // 
             // modulesToolStripMenuItem
             // 
             this.modulesToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolStripMenuItem3,
-            this.manageToolStripMenuItem1});
+            this.manageModulesToolStripMenuItem});
             this.modulesToolStripMenuItem.Name = "modulesToolStripMenuItem";
             this.modulesToolStripMenuItem.Size = new System.Drawing.Size(152, 22);
             this.modulesToolStripMenuItem.Text = "&Modules";
@@ -690,12 +686,12 @@ namespace Syvezo.RuleForge
             this.toolStripMenuItem3.Name = "toolStripMenuItem3";
             this.toolStripMenuItem3.Size = new System.Drawing.Size(123, 6);
             // 
-            // manageToolStripMenuItem1
+            // manageModulesToolStripMenuItem
             // 
-            this.manageToolStripMenuItem1.Name = "manageToolStripMenuItem1";
-            this.manageToolStripMenuItem1.Size = new System.Drawing.Size(126, 22);
-            this.manageToolStripMenuItem1.Text = "Manage...";
-            this.manageToolStripMenuItem1.Click += new System.EventHandler(this.manageToolStripMenuItem1_Click);
+            this.manageModulesToolStripMenuItem.Name = "manageModulesToolStripMenuItem";
+            this.manageModulesToolStripMenuItem.Size = new System.Drawing.Size(126, 22);
+            this.manageModulesToolStripMenuItem.Text = "Manage...";
+            this.manageModulesToolStripMenuItem.Click += new System.EventHandler(this.manageModulesToolStripMenuItem_Click);
             // 
             // toolStripMenuItem1
             // 
@@ -732,7 +728,7 @@ namespace Syvezo.RuleForge
             // 
             this.viewToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.ruleSetExplorerToolStripMenuItem,
-            this.propertyWindowToolStripMenuItem,
+            this.imageViewerToolStripMenuItem,
             this.outputToolStripMenuItem});
             this.viewToolStripMenuItem.Name = "viewToolStripMenuItem";
             this.viewToolStripMenuItem.Size = new System.Drawing.Size(44, 20);
@@ -745,12 +741,12 @@ namespace Syvezo.RuleForge
             this.ruleSetExplorerToolStripMenuItem.Text = "&RuleSet Explorer";
             this.ruleSetExplorerToolStripMenuItem.Click += new System.EventHandler(this.ruleSetExplorerToolStripMenuItem_Click);
             // 
-            // propertyWindowToolStripMenuItem
+            // imageViewerToolStripMenuItem
             // 
-            this.propertyWindowToolStripMenuItem.Name = "propertyWindowToolStripMenuItem";
-            this.propertyWindowToolStripMenuItem.Size = new System.Drawing.Size(159, 22);
-            this.propertyWindowToolStripMenuItem.Text = "&Image Viewer";
-            this.propertyWindowToolStripMenuItem.Click += new System.EventHandler(this.propertyWindowToolStripMenuItem_Click);
+            this.imageViewerToolStripMenuItem.Name = "imageViewerToolStripMenuItem";
+            this.imageViewerToolStripMenuItem.Size = new System.Drawing.Size(159, 22);
+            this.imageViewerToolStripMenuItem.Text = "&Image Viewer";
+            this.imageViewerToolStripMenuItem.Click += new System.EventHandler(this.imageViewerToolStripMenuItem_Click);
             // 
             // outputToolStripMenuItem
             // 
