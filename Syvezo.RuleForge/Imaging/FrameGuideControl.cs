@@ -1100,7 +1100,7 @@ namespace Syvezo.RuleForge.Imaging
 					// Edge hits are only worked out while the button is up, so the drag mode
 					// chosen before mouse down stays fixed for the whole drag. The cursor is only
 					// set when the position changes, not on every move.
-					this.dragDirection = this.selectedRectangle.GetPointPosition(this.mouseX, this.mouseY, 2);
+					this.dragDirection = this.selectedRectangle.GetPointPosition(this.mouseX, this.mouseY, borderVariance);
 					if (this.dragDirection != oldDragDirection)
 						this.SetMouseCursor(this.dragDirection);
 				}
@@ -1249,13 +1249,13 @@ namespace Syvezo.RuleForge.Imaging
 		/// <param name="rectangle"></param>
 		private void SelectRectangle(Rectangle rectangle)
 		{
-			System.Drawing.Rectangle oldSelectedRectangle = System.Drawing.Rectangle.Empty;
+			System.Drawing.Rectangle selectionBounds = System.Drawing.Rectangle.Empty;
 			System.Drawing.Region dirtyRegion = new System.Drawing.Region();
 
 			if (this.selectedRectangle != null)
 			{
-				oldSelectedRectangle = new System.Drawing.Rectangle(this.selectedRectangle.X, this.selectedRectangle.Y, this.selectedRectangle.Width, this.selectedRectangle.Height);
-				dirtyRegion.Union(oldSelectedRectangle);
+				selectionBounds = new System.Drawing.Rectangle(this.selectedRectangle.X, this.selectedRectangle.Y, this.selectedRectangle.Width, this.selectedRectangle.Height);
+				dirtyRegion.Union(selectionBounds);
 			}
 
 			this.selectedRectangle = rectangle;
@@ -1263,8 +1263,8 @@ namespace Syvezo.RuleForge.Imaging
 
 			if (this.selectedRectangle != null)
 			{
-				oldSelectedRectangle = new System.Drawing.Rectangle(this.selectedRectangle.X, this.selectedRectangle.Y, this.selectedRectangle.Width, this.selectedRectangle.Height);
-				dirtyRegion.Union(oldSelectedRectangle);
+				selectionBounds = new System.Drawing.Rectangle(this.selectedRectangle.X, this.selectedRectangle.Y, this.selectedRectangle.Width, this.selectedRectangle.Height);
+				dirtyRegion.Union(selectionBounds);
 
 				// This is raised only when something ends up selected; deselecting does not raise
 				// it.
@@ -1374,7 +1374,6 @@ namespace Syvezo.RuleForge.Imaging
 			Rectangle undoBox = null;
 			if (rectangle != null)
 			{
-				undoBox = new Rectangle();
 				rectangle.CopyTo(ref undoBox);
 			}
 
