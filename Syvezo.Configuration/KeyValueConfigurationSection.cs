@@ -20,10 +20,7 @@ namespace Syvezo.Configuration
             {
                 // The configuration system creates this collection, so the property is never null
                 // even when the element is absent.
-                KeyValueConfigurationCollection keyValueCollection =
-                (KeyValueConfigurationCollection)base["settings"];
-
-                return keyValueCollection;
+                return (KeyValueConfigurationCollection)base["settings"];
             }
         }
     }

@@ -61,7 +61,8 @@ namespace Syvezo.Xml
         #region IsStarted
 
         /// <summary>
-        /// These flags are only initialised in this class and nothing shown here reads them.
+        /// The parser sets these flags as it reads tags; it reads IsStarted to refuse an end tag
+        /// that has no start tag.
         /// </summary>
         public bool IsStarted = false;
 
@@ -712,9 +713,9 @@ namespace Syvezo.Xml
             else if (this.elementType == ElementType.Comment)
                 outXml += "!-- ";
 
-            // Attributes are written only for ordinary elements. They are dropped from comment and
-            // declaration nodes.
-            if (this.elementType == default(ElementType) || this.elementType == ElementType.Element)
+            // Attributes are written for ordinary elements and declarations. They are dropped from
+            // comment nodes.
+            if (this.elementType == ElementType.Definition || this.elementType == ElementType.Element)
             {
                 foreach (Attribute attribute in attributes)
                 {

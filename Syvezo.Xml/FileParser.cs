@@ -122,7 +122,6 @@ namespace Syvezo.Xml
 
                         if (!inline)
                         {
-                            line.Trim();
                             while (line.StartsWith("\t") || line.StartsWith(" "))
                             {
                                 line = line.Remove(0, 1);
