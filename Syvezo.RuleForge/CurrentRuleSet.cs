@@ -112,15 +112,11 @@ namespace Syvezo.RuleForge
             if (e == null)
                 return null;
 
-            Image result = null;
-
             Syvezo.Xml.Objects.FrameDefinition fdef = new Syvezo.Xml.Objects.FrameDefinition(e);
 
             // Bitmap paths use forward slashes and are made relative to the rule set folder; a
             // missing file throws.
-            result = Image.FromFile((Path + "\\" + fdef.Bitmap.Replace('/', '\\')).Replace('\\', System.IO.Path.DirectorySeparatorChar));
-
-            return result;
+            return Image.FromFile((Path + "\\" + fdef.Bitmap.Replace('/', '\\')).Replace('\\', System.IO.Path.DirectorySeparatorChar));
         }
     }
 }
