@@ -29,10 +29,10 @@ namespace Syvezo.CodeBox {
 						if (attrib != null) {
 							Name = attrib.Value;
 						}
-						Syvezo.Xml.Attribute attrib2 = first.FindAttribute("indents");
-						if (attrib2 != null) {
+						Syvezo.Xml.Attribute indentsAttribute = first.FindAttribute("indents");
+						if (indentsAttribute != null) {
 							// A missing or unparsable indents attribute leaves Indents false.
-							if (!bool.TryParse(attrib2.Value, out Indents))
+							if (!bool.TryParse(indentsAttribute.Value, out Indents))
 								Indents = false;
 						}
 						else

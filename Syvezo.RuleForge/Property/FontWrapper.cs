@@ -40,9 +40,9 @@ namespace Syvezo.RuleForge.Property
 			if(el != null){
 				fgfFileName = el.FindAttribute("name");
 			}
-			Element el2 = element.FindFirstElement("color", false);
-			if(el2 != null){
-				colorValue = el2.FindAttribute("value");
+			Element colorElement = element.FindFirstElement("color", false);
+			if(colorElement != null){
+				colorValue = colorElement.FindAttribute("value");
 			}
 
 		}

@@ -190,9 +190,7 @@ namespace Syvezo.RuleForge.Property
 			if(el != null){
 				bottom = el.FindAttribute("rect");
 			}
-			// This lookup uses the mixed-case name "bottomRight", while the setter creates
-			// "bottomright". FindFirstElement compares names ignoring case, so they match.
-			el = frameDef.FindFirstElement("bottomRight", false);
+			el = frameDef.FindFirstElement("bottomright", false);
 			if(el != null){
 				bottomRight = el.FindAttribute("rect");
 			}
@@ -210,15 +208,13 @@ namespace Syvezo.RuleForge.Property
 		/// place. It is appended after the existing children, with no reordering.
 		/// </summary>
 		private Attribute AddRectangle(string name, string value) {
-			Element element = new Element();
-			element.Name = name;
+			Element rectangleElement = new Element();
+			rectangleElement.Name = name;
 			Attribute attr = new Attribute();
 			attr.Name = "rect";
 			attr.Value = value;
-			element.Attributes.Add(attr);
-			// "this.element" is needed here because the local variable of the same name hides the
-			// field.
-			this.element.ChildElements.Add(element);
+			rectangleElement.Attributes.Add(attr);
+			this.element.ChildElements.Add(rectangleElement);
 			return attr;
 		}
 		
